@@ -10,7 +10,7 @@ namespace java.util
 		public Locale()
 		{
 			// The language is read once, when the shared instance is first created.
-			m_zLocale = Environment.SystemParameters.Language;
+			m_zLocale = Sce.PlayStation.Core.Environment.SystemParameters.Language;
 		}
 	
 		public static Locale getDefault() {

@@ -4,6 +4,7 @@ using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.HighLevel.GameEngine2D;
+using javax.microedition.lcdui.game;
 
 namespace javax.microedition.lcdui
 {
@@ -38,7 +39,6 @@ namespace javax.microedition.lcdui
 		public static float fSIZEY2 = REAL_SIZEX2;
 		
 		public static GraphicsContext			ms_vGraphics;
-		protected static GraphicsContextAlpha	ms_vGraphicsAlpha;
 
 		public const float PI = 3.14159265f;
 		public const short ANGLE_STEPS = 2048; 
