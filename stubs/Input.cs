@@ -15,6 +15,8 @@ namespace Sce.PlayStation.Core.Input
     public struct GamePadData
     {
         public GamePadButtons Buttons, ButtonsDown, ButtonsUp;
+        /// <summary>The input lines name no stick, so it stays centred.</summary>
+        public float AnalogRightX, AnalogRightY;
     }
 
     public static class GamePad
