@@ -248,10 +248,10 @@ namespace WingWarriors
 
 			// Sounds play every frame for as long as ms_bSelected remains set. It is cleared only
 			// by InitTextMenu.
-			if ( ms_bSelected ) SndManager.PlayFX ( FXID.MENU, false );
+			if ( ms_bSelected ) SndManager.PlayFX ( SndManager.FX_MENU_ACCEPT, false );
 			if ( ms_bOptChanged || ms_bSubOptChanged )
 			{
-				SndManager.PlayFX ( FXID.IFACE, false );
+				SndManager.PlayFX ( SndManager.FX_MENU_SELECT, false );
 				// Any change restarts both animation counters, so the highlight rises again from
 				// zero.
 				ms_iMenuFrame = 0; ms_iMenudrawFrame = 0;

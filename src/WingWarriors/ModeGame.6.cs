@@ -736,12 +736,12 @@ namespace WingWarriors
 				{
 					if(ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_1UP)
 					{
-						SndManager.PlayFX(SND_POWERUP,false);
+						SndManager.PlayFX(SndManager.FX_GAME_ONEUP,false);
 						ms_iCharLives++;
 					}
 					else if(ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_PWUP || ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_SPWUP)
 					{
-						SndManager.PlayFX((int)SoundFX.PowerUp,false);
+						SndManager.PlayFX(SndManager.FX_GAME_POWUP,false);
 						ms_iCharPowUps+=ms_PowerUp[i,POWERUP_DATA];
 						// Overflowing power-ups turn into 1000 points, and the type changes so the
 						// score label is shown.

@@ -801,11 +801,11 @@ namespace WingWarriors
 		private static long[] ms_lExplossionTime;
 		private static float[,] ms_fExplossion;
 		public static int[][] ENEMY_EXPLOSSION = {
-			new int[] {SOUND.snd_enemy_explo, SOUND.snd_human_die},
-			new int[] {SOUND.snd_enemy_explo, SOUND.snd_human_die},
-			new int[] {SOUND.snd_big_explo, SOUND.snd_big_explo},
-			new int[] {SOUND.snd_big_explo, SOUND.snd_big_explo},
-			new int[] {SOUND.snd_big_explo, SOUND.snd_big_explo},
+			new int[] {SndManager.FX_GAME_KILL2, SndManager.FX_GAME_KILL1},
+			new int[] {SndManager.FX_GAME_KILL2, SndManager.FX_GAME_KILL1},
+			new int[] {SndManager.FX_GAME_KILL3, SndManager.FX_GAME_KILL3},
+			new int[] {SndManager.FX_GAME_KILL3, SndManager.FX_GAME_KILL3},
+			new int[] {SndManager.FX_GAME_KILL3, SndManager.FX_GAME_KILL3},
 		};
 		
 		private const int MAX_LIGHTS = 32;

@@ -848,7 +848,7 @@ namespace WingWarriors
 			
 			
 				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 					ms_iLastMainMenuOption = 0;
 					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
 				}
@@ -874,7 +874,7 @@ namespace WingWarriors
 			case AppMain.STATE_OPTIONS:
 			
 				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 					ms_iLastMainMenuOption = 0;
 					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
 				}
@@ -923,7 +923,7 @@ namespace WingWarriors
 			
 			case AppMain.STATE_LANGUAGE:
 				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 					AppMain.RequestStateChange(AppMain.STATE_OPTIONS);
 				}
 				else{
@@ -951,7 +951,7 @@ namespace WingWarriors
 				}
 				
 				if(Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
 				}
 				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Gap.GAME_KEY_LEFT) || Game.ms_iScreenTouched_X - Game.ms_iScreenOrigin_X > ENDING_INIT_SIZEX ){
@@ -965,7 +965,7 @@ namespace WingWarriors
 						// The direction is used by Draw: moving back slides the new page in from
 						// the left, and moving forward slides it in from the right.
 						ms_iHelpDirection = HELP_DIR_RIGHT;
-						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+						SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 					}
 				}
 				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) || Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > ENDING_INIT_SIZEX ){
@@ -977,14 +977,14 @@ namespace WingWarriors
 						ms_iHelpPageY = ABOUT_CENTERY-(g*HELP_SPACINGY>>1);
 						ms_iHelpInitMoveFrames = HELP_INIT_EXTRA_FRAMES;
 						ms_iHelpDirection = HELP_DIR_LEFT;
-						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+						SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 					}
 					else{
 						// Moving past the last page exits only for key input. A touch
 						// (ms_iScreenTouched_Map non-zero) stays on the last page.
 						if(Game.ms_iScreenTouched_Map==0)
 						{
-							SndManager.PlayFX(IndexSounds.MENU_BACK);
+							SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 							AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
 						}
 					}
@@ -1038,7 +1038,7 @@ namespace WingWarriors
 				}
 				
 				if(Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
 				}
 				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Gap.GAME_KEY_LEFT) || Game.ms_iScreenTouched_X - Game.ms_iScreenOrigin_X > ENDING_INIT_SIZEX ){
@@ -1048,7 +1048,7 @@ namespace WingWarriors
 						ms_iAboutHelp_Y = (ABOUT_CENTERY-(ABOUT_TEXTID[ms_iAboutPage].Length*ABOUT_SPACINGY>>1));
 						ms_iAboutInitMoveFrames = ABOUT_INIT_EXTRA_FRAMES;
 						ms_iAboutDirection = ABOUT_DIR_RIGHT;
-						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+						SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 					}
 				}
 				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) || Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.GameScreenSoftkey(Gap.GAME_LSK) || Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > ENDING_INIT_SIZEX ){
@@ -1058,12 +1058,12 @@ namespace WingWarriors
 						ms_iAboutHelp_Y = (ABOUT_CENTERY-(ABOUT_TEXTID[ms_iAboutPage].Length*ABOUT_SPACINGY>>1));
 						ms_iAboutInitMoveFrames = ABOUT_INIT_EXTRA_FRAMES;
 						ms_iAboutDirection = ABOUT_DIR_LEFT;
-						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+						SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 					}
 					else{
 						if(Game.ms_iScreenTouched_Map==0)
 						{
-							SndManager.PlayFX(IndexSounds.MENU_BACK);
+							SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 							AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
 						}
 					}
@@ -1119,7 +1119,7 @@ namespace WingWarriors
 				if(!Game.ms_bFadingIn && ms_iSelectState == SELECTST_SELECTING){
 					
 					if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-						SndManager.PlayFX(IndexSounds.MENU_BACK);
+						SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 						Game.ms_bFadingOut = true;
 						Game.ms_iFadeFrames = 0;
 						Game.ms_bFadingOutFinished = false;
@@ -1127,7 +1127,7 @@ namespace WingWarriors
 						ms_iSelectFrame = 0;
 					}
 					else if( Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.GameScreenSoftkey(Gap.GAME_LSK)){
-						SndManager.PlayFX(IndexSounds.MENU_BACK);
+						SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 						ms_iSelectState = SELECTST_SELECTED;
 						ms_iSelectFrame = 0;
 					}
@@ -1135,7 +1135,7 @@ namespace WingWarriors
 						
 					else if(Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) ||  ms_iAnalogRight == 1 || bRight)
 					{
-						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+						SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 						// Wraps the pilot index. Adding NUM_CHARAS before the modulo keeps the -1
 						// case from going negative: (0+3-1)%3 = 2.
 						ms_iCharIndex = (ms_iCharIndex+NUM_CHARAS+1)%NUM_CHARAS;
@@ -1143,7 +1143,7 @@ namespace WingWarriors
 					}
 					else if(Game.GameKeyPressed(Gap.GAME_KEY_LEFT) ||  ms_iAnalogLeft == 1 || bLeft)
 					{
-						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+						SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 						ms_iCharIndex = (ms_iCharIndex+NUM_CHARAS-1)%NUM_CHARAS;
 						ms_iSelectFrame = 0;
 					}
@@ -1157,7 +1157,7 @@ namespace WingWarriors
 						{
 							
 							if(ms_iCharIndex != i){
-								SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+								SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 								ms_iCharIndex = i;
 								ms_iSelectFrame = 0;
 							}
@@ -1193,7 +1193,7 @@ namespace WingWarriors
 				
 				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
 					AppMain.RequestStateChange(AppMain.STATE_GAMEPLAYSELECT);
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 				}
 				else{
 					Menu.Run();
@@ -1220,10 +1220,10 @@ namespace WingWarriors
 				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
 					ModeGame.ms_bNewRecord = false;
 					AppMain.RequestStateChange(AppMain.STATE_GAMEPLAYSELECT);
-					SndManager.PlayFX(IndexSounds.MENU_BACK);
+					SndManager.PlayFX(SndManager.FX_MENU_ACCEPT, false);
 				}
 				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) || Game.GameScreenTouched(AppMain.ms_iScreenWidth/2,0,AppMain.ms_iScreenWidth,AppMain.ms_iScreenHeight/4, true, false)){
-					SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+					SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 					// Cycles through the 5 tables with wraparound, and slides the new table in
 					// from the right.
 					ms_iScoresTable = (ms_iScoresTable+NUM_SCORETABLES+1)%NUM_SCORETABLES;
@@ -1232,7 +1232,7 @@ namespace WingWarriors
 				
 				}
 				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Gap.GAME_KEY_LEFT) || Game.GameScreenTouched(0,0,AppMain.ms_iScreenWidth/2,AppMain.ms_iScreenHeight/4, true, false)){
-					SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
+					SndManager.PlayFX(SndManager.FX_MENU_SELECT, false);
 					ms_iScoresTable = (ms_iScoresTable+NUM_SCORETABLES-1)%NUM_SCORETABLES;
 					ms_iScoreExtraX = AppMain.ms_iScreenWidth;
 					ms_iSelectFrame = 0;
