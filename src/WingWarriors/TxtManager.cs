@@ -106,6 +106,7 @@ namespace WingWarriors
 		    
 		public const string SPACE_J = "\u3000";
 		public const string SPACE = " ";
+		public const string LANG_JP = "ja";
 
 		public static bool ms_bArabicLanguage = false;		
 		public static bool ms_bJapaneseLanguage = false;		
