@@ -104,13 +104,50 @@ namespace WingWarriors
     public static short ms_iDrawRectFontLetters;
     private static int ms_iDrawRectChars;
     private static int ms_iDrawRectY;
+    /// <summary>
+    /// The font the help pages are split with: they are drawn afterwards, unsplit, with
+    /// IndexFonts.INDEX_MENU, so the lines must be measured with that font.
+    /// </summary>
+    public const int SPLIT_COUNTLINES = IndexFonts.INDEX_MENU;
 
         public static void InitFontManager()
         {
+            ms_vMainFont = Font.getFont(Font.FACE_SYSTEM, Font.STYLE_PLAIN, Font.SIZE_SMALL);
             for (int iFontID = 0; iFontID < 6; ++iFontID)
             {
                 FntManager.LoadFont(iFontID);
             }
+        }
+
+        /// <summary>
+        /// Loads font _iIndex: its glyph atlas /gfx/FONT_URL.png and its metrics /gfx/FONT_URL.dat,
+        /// a big-endian file of the height, X spacing, baseline, maximum height and the lift of an
+        /// accent over a capital (a byte each), the glyph count (a short), then for each glyph its
+        /// character and its seven FNTDATA_* values (shorts).
+        /// </summary>
+        public static void LoadFont(int _iIndex)
+        {
+            FntManager.ms_vFont[_iIndex, 0] = Image.createImage("/" + FntManager.FONT_URL[_iIndex] + ".png");
+            java.io.DataInputStream input = new java.io.DataInputStream(javax.microedition.Settings.getResourceAsStream("/gfx/" + FntManager.FONT_URL[_iIndex] + ".dat"));
+            FntManager.FNT_HEIGHT[_iIndex] = input.readByte();
+            FntManager.FNT_SPACINGX[_iIndex] = input.readByte();
+            FntManager.FNT_BASELI[_iIndex] = input.readByte();
+            FntManager.FNT_MAXHEIGHT[_iIndex] = input.readByte();
+            // Both are shared by all fonts, so the last font loaded sets them.
+            FntManager.ms_iApostropheeCaseH = input.readByte();
+            FntManager.ms_iLetterHeight = FntManager.FNT_BASELI[_iIndex];
+
+            char[] zCharSet = new char[input.readShort()];
+            FntManager.ms_iCharData[_iIndex] = new short[zCharSet.Length][];
+            for (int i = 0; i < zCharSet.Length; ++i)
+            {
+                zCharSet[i] = (char)input.readShort();
+                FntManager.ms_iCharData[_iIndex][i] = new short[7];
+                for (int j = 0; j < 7; ++j)
+                    FntManager.ms_iCharData[_iIndex][i][j] = input.readShort();
+            }
+            FntManager.ms_zCharSet[_iIndex] = new string(zCharSet);
+            input.close();
         }
 
         public static void DeleteFont(int _iIndex)

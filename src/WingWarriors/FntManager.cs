@@ -13,14 +13,9 @@ namespace WingWarriors
     /// Holds the shared small system font and draws text one character at a time on a fixed 9-pixel
     /// pitch.
     /// </summary>
-    public class FntManager
+    public partial class FntManager
     {
         public static midp.lcdui.Font ms_vMainFont;
-
-        public static void InitFontManager()
-        {
-            ms_vMainFont = midp.lcdui.Font.getFont(midp.lcdui.Font.FACE_SYSTEM, midp.lcdui.Font.STYLE_PLAIN, midp.lcdui.Font.SIZE_SMALL);
-        }//InitFontManager
 
 
         public static int DrawTextCCJK(midp.lcdui.Graphics _vGraphics, String _sStrText, int _iOffset, midp.lcdui.Font _vFont, uint _uMainColor, uint _uShadowColor)
