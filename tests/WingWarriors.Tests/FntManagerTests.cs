@@ -38,6 +38,14 @@ namespace WingWarriors.Tests
         }
 
         [Fact]
+        public void JapaneseSplitsAfterParticlesMeasuredWithTheJapaneseFont()
+        {
+            TxtManager.ms_zLanguage = "ja";
+            int iWidth = FntManager.StringWidth(FntManager.SPLIT_COUNTLINES + 3, "あああは") + 1;
+            Assert.Equal(3, FntManager.SplitString(new string[] { "あああはいはううう" }, iWidth, FntManager.SPLIT_COUNTLINES));
+        }
+
+        [Fact]
         public void DrawFontInRectangleStopsTheRevealPartWay()
         {
             // Each line counts its length minus one: "abc" 2, "defg" 3, so 4 characters stop after "de".
