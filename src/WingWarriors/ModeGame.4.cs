@@ -3,7 +3,6 @@ using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using Sce.PlayStation.HighLevel.GameEngine2D;
-using FruitCutterProject;
 
 using javax.microedition.lcdui;
 

@@ -27,45 +27,45 @@ namespace WingWarriors
 			if(ms_bEBulletActive[eb])
 			{
 				//Position...
-				x=renderX(ms_EBullet[eb,EBULLET_X]>>8);
-				y=renderY(ms_EBullet[eb,EBULLET_Y]>>8);
-				// Half extents are passed on; DrawBulletImage steps the shadow copies back by
+				x=renderX(ms_EBullet[eb,B_X]>>8);
+				y=renderY(ms_EBullet[eb,B_Y]>>8);
+				// Half the step per frame is passed on; DrawBulletImage steps the shadow copies back by
 				// these amounts.
-				w=renderX(ms_EBullet[eb,EBULLET_WIDTH]>>8)>>1;
-				h=renderY(ms_EBullet[eb,EBULLET_HEIGHT]>>8)>>1;
+				w=renderX(ms_EBullet[eb,B_INCX]>>8)>>1;
+				h=renderY(ms_EBullet[eb,B_INCY]>>8)>>1;
 
 				if(!ms_bEBulletDestroyed[eb])
 				{
-					switch(ms_EBullet[eb,EBULLET_TYPE])
+					switch(ms_EBullet[eb,B_TYPE])
 					{
 						case 2:
 							// FRAME>>1 advances the animation every second tick; the modulo picks
 							// within that type's sprite run.
-							iFrameIndex=195+((ms_EBullet[eb,EBULLET_FRAME]>>1)%2);
+							iFrameIndex=195+((ms_EBullet[eb,B_FRAME]>>1)%2);
 							break;
 
 						case 3:
-							iFrameIndex=192+((ms_EBullet[eb,EBULLET_FRAME]>>1)%3);
+							iFrameIndex=192+((ms_EBullet[eb,B_FRAME]>>1)%3);
 							break;
 
 						case 4:
-							iFrameIndex=189+((ms_EBullet[eb,EBULLET_FRAME]>>1)%3);
+							iFrameIndex=189+((ms_EBullet[eb,B_FRAME]>>1)%3);
 							break;
 
 						case 5:
-							iFrameIndex=201+((ms_EBullet[eb,EBULLET_FRAME]>>1)%4);
+							iFrameIndex=201+((ms_EBullet[eb,B_FRAME]>>1)%4);
 							// Only types 5, 0 and 1 rotate toward their travel angle; the angle is
 							// reset to 0 after drawing so later sprites are not rotated.
 							_g.setImageAngle(-(float)ms_EBulletAngle[eb]-270);
 							break;
 
 						case 0:
-							iFrameIndex=197+((ms_EBullet[eb,EBULLET_FRAME]>>1)%2);
+							iFrameIndex=197+((ms_EBullet[eb,B_FRAME]>>1)%2);
 							_g.setImageAngle(-(float)ms_EBulletAngle[eb]-270);
 							break;
 
 						case 1:
-							iFrameIndex=199+((ms_EBullet[eb,EBULLET_FRAME]>>1)%2);
+							iFrameIndex=199+((ms_EBullet[eb,B_FRAME]>>1)%2);
 							_g.setImageAngle(-(float)ms_EBulletAngle[eb]-270);
 							break;
 					}
@@ -86,18 +86,18 @@ namespace WingWarriors
 				{
 					// FRAME counts up while destroyed, so the inner box shrinks and fades while
 					// the outer outline grows; the alpha reaches 0 when FRAME equals EBULLET_SIZE.
-					dw=EBULLET_SIZE-ms_EBullet[eb,EBULLET_FRAME];
-					int	dalpha=255-((255*ms_EBullet[eb,EBULLET_FRAME])/EBULLET_SIZE);
+					dw=EBULLET_SIZE-ms_EBullet[eb,B_FRAME];
+					int	dalpha=255-((255*ms_EBullet[eb,B_FRAME])/EBULLET_SIZE);
 
-					_g.setColor(EBULLET_COLOR[EBULLET_DESTROYED][1]);
+					_g.setColor(EBULLET_COLOR[EBCOLOR_RED][1]);
 					_g.setAlpha(dalpha);
 					_g.fillRoundRect(x-(dw>>1),y-(dw>>1),dw,dw);
 
-					_g.setColor(EBULLET_COLOR[EBULLET_DESTROYED][0]);
+					_g.setColor(EBULLET_COLOR[EBCOLOR_RED][0]);
 					_g.setAlpha(dalpha);
 					_g.drawRoundRect(x-(dw>>1),y-(dw>>1),dw,dw);
 
-					dw=EBULLET_SIZE2+ms_EBullet[eb,EBULLET_FRAME];
+					dw=EBULLET_SIZE2+ms_EBullet[eb,B_FRAME];
 					_g.drawRoundRect(x-(dw>>1),y-(dw>>1),dw,dw);
 
 				}
@@ -196,7 +196,7 @@ namespace WingWarriors
 		Graphics.ms_vGraphics.DrawArrays(DrawMode.TriangleStrip, 0, 4);
 
 		// Alpha blending is restored for whatever is drawn next.
-		_g.SetBlendMode(Graphics.BLEND_MODE_ALPHABLEND);
+		_g.SetBlendMode(Graphics.BM_ALPHA);
 	}
 	 /// <summary>
 	 /// Manhattan distance, |dx|+|dy|; it is cheaper than Euclidean and overestimates diagonals,
@@ -213,7 +213,7 @@ namespace WingWarriors
 	 /// </summary>
 	 private static double	get_angle(int _iX, int _iY)
 	{
-		return(atan2(ms_iCharY-_iY,ms_iCharX-_iX)*180/PI);
+		return(atan2(ms_iCharY-_iY,ms_iCharX-_iX)*180/System.Math.PI);
 	}
 
 	 /// <summary>
@@ -348,7 +348,7 @@ namespace WingWarriors
 				}
 				else if(x<0.0f) 
 				{
-					return PI;
+					return System.Math.PI;
 				}
 			}
 			else if(double.IsInfinity(x))
@@ -363,9 +363,9 @@ namespace WingWarriors
 				else
 				{
 					if(y>0.0f)
-						return PI;
+						return System.Math.PI;
 					else if(y<0.0f)
-						return -PI;
+						return -System.Math.PI;
 				}
 			}
 			else if(x==0.0f)
@@ -410,9 +410,9 @@ namespace WingWarriors
 		if(x<0)
 		{
 			if(y<0)
-				ret-=PI;
+				ret-=System.Math.PI;
 			else
-				ret+=PI;
+				ret+=System.Math.PI;
 		}
 
 		return ret;
@@ -438,14 +438,14 @@ namespace WingWarriors
 		if(ms_bEBulletActive[cb] && !ms_bEBulletDestroyed[cb] && ms_bCharVulnerable)
 		{
 			// Square hit box of +-1024 in 24.8 units, i.e. 4 logical pixels each way.
-			if(ms_EBullet[cb,EBULLET_X]-ms_iCharX<1024 &&  //1024=characther radio.
-			   ms_EBullet[cb,EBULLET_X]-ms_iCharX>-1024 && 
-			   ms_EBullet[cb,EBULLET_Y]-ms_iCharY<1024 && 
-			   ms_EBullet[cb,EBULLET_Y]-ms_iCharY>-1024)
+			if(ms_EBullet[cb,B_X]-ms_iCharX<1024 &&  //1024=characther radio.
+			   ms_EBullet[cb,B_X]-ms_iCharX>-1024 && 
+			   ms_EBullet[cb,B_Y]-ms_iCharY<1024 && 
+			   ms_EBullet[cb,B_Y]-ms_iCharY>-1024)
 			{
 				//=====BULLET COLISION DETECTED!=====
 
-				ms_iCharState=CHAR_STATE_DESTROYED;
+				ms_iCharState=CHARST_DEAD;
 				ms_iCharFrame=0;
 				ms_iCharIncX=0;
 				ms_iCharIncY=0;
@@ -486,31 +486,31 @@ namespace WingWarriors
 	{
 		if(ms_bBulletActive[b])
 		{
-			if(ms_Bullet[b,BULLET_TYPE]==BULLET_TYPE_BASIC)
+			if(ms_Bullet[b,B_KEY]==BULLET_KEY_A)
 			{
 				// Width depends on weapon, type and the current power-up level.
-				ms_iBulletWidth=BULLET_WIDTH[ms_Bullet[b,BULLET_ARMA]][BULLET_TYPE_BASIC][ms_iCharPowUps];
+				ms_iBulletWidth=BULLET_WIDTH[ms_Bullet[b,B_TYPE]][BULLET_KEY_A][ms_iCharPowUps];
 
 				for(r=0; r<MAX_ENEMIES; r++)
 				{
 					if(ms_bEnemyActive[r] && ms_bEnemyVulnerable[r])
 					{
-						ms_iEnemy_X0=ms_iEnemy[r,EN_X]-ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_WIDTH];
-						ms_iEnemy_X1=ms_iEnemy[r,EN_X]+ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_WIDTH];
+						ms_iEnemy_X0=ms_iEnemy[r,E_iX]-ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTX];
+						ms_iEnemy_X1=ms_iEnemy[r,E_iX]+ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTX];
 
 						// An overlap counts only when one of the bullet's edges lies inside the
 						// enemy span; a bullet wider than the enemy on both sides misses here,
 						// unlike the beam test further down.
-						if((ms_Bullet[b,BULLET_X]+ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,BULLET_X]+ms_iBulletWidth<ms_iEnemy_X1) ||
-						   (ms_Bullet[b,BULLET_X]-ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,BULLET_X]-ms_iBulletWidth<ms_iEnemy_X1))
+						if((ms_Bullet[b,B_X]+ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,B_X]+ms_iBulletWidth<ms_iEnemy_X1) ||
+						   (ms_Bullet[b,B_X]-ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,B_X]-ms_iBulletWidth<ms_iEnemy_X1))
 						{
-							ms_iEnemy_Y0=ms_iEnemy[r,EN_Y]-ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_HEIGHT];
-							ms_iEnemy_Y1=ms_iEnemy[r,EN_Y]+ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_HEIGHT];
+							ms_iEnemy_Y0=ms_iEnemy[r,E_iY]-ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTY];
+							ms_iEnemy_Y1=ms_iEnemy[r,E_iY]+ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTY];
 				
-							if(ms_Bullet[b,BULLET_Y]>ms_iEnemy_Y0 && ms_Bullet[b,BULLET_Y]<ms_iEnemy_Y1)
+							if(ms_Bullet[b,B_Y]>ms_iEnemy_Y0 && ms_Bullet[b,B_Y]<ms_iEnemy_Y1)
 							{
 								//BULLET COLISION BASIC DETECTED!!
-								ms_iEnemy[r,EN_LIVE]-=BULLETS_POWER[ms_Bullet[b,BULLET_ARMA]][BULLET_TYPE_BASIC][ms_iCharPowUps];
+								ms_iEnemy[r,E_iLIFE]-=BULLETS_POWER[ms_Bullet[b,B_TYPE]][BULLET_KEY_A][ms_iCharPowUps];
 								ms_bBulletActive[b]=false;
 
 								//--->particles
@@ -531,13 +531,13 @@ namespace WingWarriors
 									x=-512+Game.Rand(1024);
 									y=CHAR_INTRO_INCY+Game.Rand(512);
 									size=Game.Rand(768,1536);
-									GfxManager.InsertParticle(ms_Bullet[b,BULLET_X]+ox,ms_Bullet[b,BULLET_Y]+oy,
+									GfxManager.InsertParticle(ms_Bullet[b,B_X]+ox,ms_Bullet[b,B_Y]+oy,
 															   x,y,0,0,
 															   size,size,
 															   PARTICLE_TYPE_SMALL,
-															   BULLET_COLOR[ms_Bullet[b,BULLET_ARMA]][Game.Rand(4)],0);
+															   BULLET_COLOR[ms_Bullet[b,B_TYPE]][Game.Rand(4)],0);
 								}//--->
-								ms_iEnemy[r,EN_DAMAGE_FRAME]=1;
+								ms_iEnemy[r,E_iEFFECT]=1;
 								// A basic bullet is consumed by the first enemy it hits.
 								break;
 							}
@@ -546,16 +546,16 @@ namespace WingWarriors
 				}
 			}
 
-			else if(ms_Bullet[b,BULLET_TYPE]==1)
+			else if(ms_Bullet[b,B_KEY]==1)
 			{
-				switch(ms_Bullet[b,BULLET_ARMA])
+				switch(ms_Bullet[b,B_TYPE])
 				{
 					case 0:
 						// Aimed type: damage goes straight to the nearest enemy whenever the
-						// stored distance is below the threshold, without a box test.
-						if(ms_iNearestEnemy!=-1 && ms_Bullet[b,BULLET_TYPE_AIM_NDIST]<ENEMYTYPE_3ITEMZAKO)
+						// beam is younger than the threshold, without a box test.
+						if(ms_iNearestEnemy!=-1 && ms_Bullet[b,B_FRAME]<ENEMYTYPE_3ITEMZAKO)
 						{
-							ms_iEnemy[ms_iNearestEnemy,EN_LIVE]-=BULLETS_POWER[ms_Bullet[b,BULLET_ARMA]][1][ms_iCharPowUps];
+							ms_iEnemy[ms_iNearestEnemy,E_iLIFE]-=BULLETS_POWER[ms_Bullet[b,B_TYPE]][1][ms_iCharPowUps];
 							//--->particles
 							ms_iCharScore+=5;
 							ms_iScoreFrame=0;
@@ -568,16 +568,16 @@ namespace WingWarriors
 								x=-512+Game.Rand(1024);
 								y=CHAR_INTRO_INCY+Game.Rand(512);
 								size=Game.Rand(1024,2048);
-								GfxManager.InsertParticle(ms_iEnemy[ms_iNearestEnemy,EN_X]+ox,ms_iEnemy[ms_iNearestEnemy,EN_Y]+oy,
+								GfxManager.InsertParticle(ms_iEnemy[ms_iNearestEnemy,E_iX]+ox,ms_iEnemy[ms_iNearestEnemy,E_iY]+oy,
 															 x,y,0,0,
 															 size,size,
 										 					 PARTICLE_TYPE_SMALL,
-															 BULLET_COLOR[ms_Bullet[b,BULLET_ARMA]][Game.Rand(4)],0);
+															 BULLET_COLOR[ms_Bullet[b,B_TYPE]][Game.Rand(4)],0);
 							}//--->
 							// Damage flash is set only on half the frames so continuous hits make
 							// it flicker.
 							if(AppMain.ms_iFrame%4<2)
-								ms_iEnemy[ms_iNearestEnemy,EN_DAMAGE_FRAME]=1;
+								ms_iEnemy[ms_iNearestEnemy,E_iEFFECT]=1;
 						}
 						break;
 
@@ -590,19 +590,19 @@ namespace WingWarriors
 						{
 							if(ms_bEnemyActive[r] && ms_bEnemyVulnerable[r])
 							{
-								if(ms_iEnemy[r,EN_Y]+ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_HEIGHT]>ms_Bullet[b,BULLET_Y] && 
-								   ms_iEnemy[r,EN_Y]-ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_HEIGHT]<ms_iCharY)
+								if(ms_iEnemy[r,E_iY]+ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTY]>ms_Bullet[b,B_Y] && 
+								   ms_iEnemy[r,E_iY]-ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTY]<ms_iCharY)
 								{
-									ms_iEnemy_X0=ms_iEnemy[r,EN_X]-ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_WIDTH];
-									ms_iEnemy_X1=ms_iEnemy[r,EN_X]+ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_WIDTH];
+									ms_iEnemy_X0=ms_iEnemy[r,E_iX]-ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTX];
+									ms_iEnemy_X1=ms_iEnemy[r,E_iX]+ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTX];
 
-									ms_iBulletWidth=BULLET_WIDTH[ms_Bullet[b,BULLET_ARMA]][1][ms_iCharPowUps];
+									ms_iBulletWidth=BULLET_WIDTH[ms_Bullet[b,B_TYPE]][1][ms_iCharPowUps];
 
-									if((ms_Bullet[b,BULLET_X]+ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,BULLET_X]+ms_iBulletWidth<ms_iEnemy_X1) ||
-									   (ms_Bullet[b,BULLET_X]-ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,BULLET_X]-ms_iBulletWidth<ms_iEnemy_X1) ||
-									   (ms_Bullet[b,BULLET_X]-ms_iBulletWidth<ms_iEnemy_X0 && ms_Bullet[b,BULLET_X]+ms_iBulletWidth>ms_iEnemy_X1))
+									if((ms_Bullet[b,B_X]+ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,B_X]+ms_iBulletWidth<ms_iEnemy_X1) ||
+									   (ms_Bullet[b,B_X]-ms_iBulletWidth>ms_iEnemy_X0 && ms_Bullet[b,B_X]-ms_iBulletWidth<ms_iEnemy_X1) ||
+									   (ms_Bullet[b,B_X]-ms_iBulletWidth<ms_iEnemy_X0 && ms_Bullet[b,B_X]+ms_iBulletWidth>ms_iEnemy_X1))
 									{
-										ms_Bullet[b,BULLET_Y]=ms_iEnemy[r,EN_Y]+ENEMY_DATA[ms_iEnemy[r,EN_TYPE]][ENDATA_HEIGHT];
+										ms_Bullet[b,B_Y]=ms_iEnemy[r,E_iY]+ENEMY_DATA[ms_iEnemy[r,E_iTYPE]][EDATA_HOTY];
 										by=r;
 									}
 								}
@@ -610,7 +610,7 @@ namespace WingWarriors
 						}
 						if(by!=-1)
 						{
-							ms_iEnemy[by,EN_LIVE]-=BULLETS_POWER[ms_Bullet[b,BULLET_ARMA]][1][ms_iCharPowUps];
+							ms_iEnemy[by,E_iLIFE]-=BULLETS_POWER[ms_Bullet[b,B_TYPE]][1][ms_iCharPowUps];
 
 							//--->particles
 							ms_iCharScore+=5;
@@ -618,22 +618,22 @@ namespace WingWarriors
 
 							// The spark x is an offset of between -1 and -1.5 half-widths from the
 							// midpoint of the enemy and the ship.
-							int	xx=((-ENEMY_DATA[ms_iEnemy[by,EN_TYPE]][ENDATA_WIDTH]>>1)+-Game.Rand(ENEMY_DATA[ms_iEnemy[by,EN_TYPE]][ENDATA_WIDTH]>>1));
-							int	aa=((ms_iEnemy[by,EN_X]+ms_iCharX)>>1)+xx;
+							int	xx=((-ENEMY_DATA[ms_iEnemy[by,E_iTYPE]][EDATA_HOTX]>>1)+-Game.Rand(ENEMY_DATA[ms_iEnemy[by,E_iTYPE]][EDATA_HOTX]>>1));
+							int	aa=((ms_iEnemy[by,E_iX]+ms_iCharX)>>1)+xx;
 
 							for(i=0;i<5;i++)
 							{
 								x=-768+Game.Rand(1536);
 								y=-256+Game.Rand(768);
 								size=Game.Rand(1536,3072);
-								GfxManager.InsertParticle(aa,ms_iEnemy[by,EN_Y]+ENEMY_DATA[ms_iEnemy[by,EN_TYPE]][ENDATA_HEIGHT],
+								GfxManager.InsertParticle(aa,ms_iEnemy[by,E_iY]+ENEMY_DATA[ms_iEnemy[by,E_iTYPE]][EDATA_HOTY],
 														  x,y,0,0,
 														  size,size,
 														  PARTICLE_TYPE_SMALL,
-														  BULLET_COLOR[ms_Bullet[b,BULLET_ARMA]][Game.Rand(4)],0);
+														  BULLET_COLOR[ms_Bullet[b,B_TYPE]][Game.Rand(4)],0);
 							}//---
 							if(AppMain.ms_iFrame%4<2)
-								ms_iEnemy[by,EN_DAMAGE_FRAME]=1;
+								ms_iEnemy[by,E_iEFFECT]=1;
 						}
 						break;
 				}
@@ -651,16 +651,16 @@ namespace WingWarriors
 	{
 		if(!ms_bPowerUpActive[i])
 		{
-			ms_PowerUp[i,POWERUP_STATE]=0;
-			ms_PowerUp[i,POWEPUP_ANIM]=0;
-			ms_PowerUp[i,POWERUP_TYPE]=_iType;
-			ms_PowerUp[i,POWERUP_DATA]=_iData;
-			ms_PowerUp[i,POWERUP_X]=_iX;
-			ms_PowerUp[i,POWERUP_Y]=_iY;
+			ms_PowerUp[i,P_STATE]=0;
+			ms_PowerUp[i,P_FRAME]=0;
+			ms_PowerUp[i,P_TYPE]=_iType;
+			ms_PowerUp[i,P_DATA]=_iData;
+			ms_PowerUp[i,P_X]=_iX;
+			ms_PowerUp[i,P_Y]=_iY;
 			// The running index alternates starting directions: even or odd sets the x sign, and
 			// index%4 sets the y sign.
-			ms_PowerUp[i,POWERUP_INCX]=(ms_iPowerUpIndex%2==0 ? 512 : -512);
-			ms_PowerUp[i,POWERUP_INCY]=(ms_iPowerUpIndex%4<2 ? 512 : -512);
+			ms_PowerUp[i,P_INCX]=(ms_iPowerUpIndex%2==0 ? 512 : -512);
+			ms_PowerUp[i,P_INCY]=(ms_iPowerUpIndex%4<2 ? 512 : -512);
 			ms_bPowerUpActive[i]=true;
 
 			ms_iPowerUpIndex++;
@@ -676,73 +676,73 @@ namespace WingWarriors
 	{
 		if(ms_bPowerUpActive[i])
 		{
-			if(ms_PowerUp[i,POWERUP_STATE]==0)
+			if(ms_PowerUp[i,P_STATE]==0)
 			{
-				ms_PowerUp[i,POWEPUP_ANIM]++;
-				ms_PowerUp[i,POWERUP_X]+=ms_PowerUp[i,POWERUP_INCX];
-				ms_PowerUp[i,POWERUP_Y]+=ms_PowerUp[i,POWERUP_INCY];
+				ms_PowerUp[i,P_FRAME]++;
+				ms_PowerUp[i,P_X]+=ms_PowerUp[i,P_INCX];
+				ms_PowerUp[i,P_Y]+=ms_PowerUp[i,P_INCY];
 
 				// Bounces off the play area: position is clamped and the velocity flipped.
-				if(ms_PowerUp[i,POWERUP_X]>SCREEN_X1)
+				if(ms_PowerUp[i,P_X]>SCREEN_X1)
 				{
-					ms_PowerUp[i,POWERUP_X]=SCREEN_X1;
-					ms_PowerUp[i,POWERUP_INCX]=-ms_PowerUp[i,POWERUP_INCX];
+					ms_PowerUp[i,P_X]=SCREEN_X1;
+					ms_PowerUp[i,P_INCX]=-ms_PowerUp[i,P_INCX];
 				}
 
-				if(ms_PowerUp[i,POWERUP_X]<AREA_X0)
+				if(ms_PowerUp[i,P_X]<SCREEN_X0)
 				{
-					ms_PowerUp[i,POWERUP_X]=AREA_X0;
-					ms_PowerUp[i,POWERUP_INCX]=-ms_PowerUp[i,POWERUP_INCX];
+					ms_PowerUp[i,P_X]=SCREEN_X0;
+					ms_PowerUp[i,P_INCX]=-ms_PowerUp[i,P_INCX];
 				}
-				if(ms_PowerUp[i,POWERUP_Y]>SCREEN_Y1)
+				if(ms_PowerUp[i,P_Y]>SCREEN_Y1)
 				{
-					ms_PowerUp[i,POWERUP_Y]=SCREEN_Y1;
-					ms_PowerUp[i,POWERUP_INCY]=-ms_PowerUp[i,POWERUP_INCY];
+					ms_PowerUp[i,P_Y]=SCREEN_Y1;
+					ms_PowerUp[i,P_INCY]=-ms_PowerUp[i,P_INCY];
 				}
-				if(ms_PowerUp[i,POWERUP_Y]<SCREEN_Y0)
+				if(ms_PowerUp[i,P_Y]<SCREEN_Y0)
 				{
-					ms_PowerUp[i,POWERUP_Y]=SCREEN_Y0;
-					ms_PowerUp[i,POWERUP_INCY]=-ms_PowerUp[i,POWERUP_INCY];
+					ms_PowerUp[i,P_Y]=SCREEN_Y0;
+					ms_PowerUp[i,P_INCY]=-ms_PowerUp[i,P_INCY];
 				}
 
 				// Pickup triggers only while the ship is not destroyed or further along in state.
-				if(ms_iCharState<CHAR_STATE_DESTROYED &&
-				   ms_PowerUp[i,POWERUP_X]-ms_iCharX<HIT_POWERUP_X &&
-				   ms_PowerUp[i,POWERUP_X]-ms_iCharX>-HIT_POWERUP_X)
+				if(ms_iCharState<CHARST_DEAD &&
+				   ms_PowerUp[i,P_X]-ms_iCharX<COLISION_SUCKITEM_X &&
+				   ms_PowerUp[i,P_X]-ms_iCharX>-COLISION_SUCKITEM_X)
 				{
-					if(ms_PowerUp[i,POWERUP_Y]-ms_iCharY<HIT_POWERUP_Y &&
-					   ms_PowerUp[i,POWERUP_Y]-ms_iCharY>-HIT_POWERUP_Y)
+					if(ms_PowerUp[i,P_Y]-ms_iCharY<COLISION_SUCKITEM_Y &&
+					   ms_PowerUp[i,P_Y]-ms_iCharY>-COLISION_SUCKITEM_Y)
 					{
-						ms_PowerUp[i,POWERUP_STATE]=1;
-						ms_PowerUp[i,POWEPUP_ANIM]=0;
+						ms_PowerUp[i,P_STATE]=1;
+						ms_PowerUp[i,P_FRAME]=0;
 					}
 				}
 			}
-			else if(ms_PowerUp[i,POWERUP_STATE]==1)
+			else if(ms_PowerUp[i,P_STATE]==1)
 			{
-				ms_PowerUp[i,POWEPUP_ANIM]++;
+				ms_PowerUp[i,P_FRAME]++;
 				// Homing: the shift 6-ANIM shrinks from 5 to 2 as ANIM goes 1..4, so each step
 				// closes more of the gap; ANIM stops at 5 before the shift could reach 1 or 0.
-				ms_PowerUp[i,POWERUP_X]+=((ms_iCharX-ms_PowerUp[i,POWERUP_X])>>(6-ms_PowerUp[i,POWEPUP_ANIM]));
-				ms_PowerUp[i,POWERUP_Y]+=((ms_iCharY-ms_PowerUp[i,POWERUP_Y])>>(6-ms_PowerUp[i,POWEPUP_ANIM]));
+				ms_PowerUp[i,P_X]+=((ms_iCharX-ms_PowerUp[i,P_X])>>(6-ms_PowerUp[i,P_FRAME]));
+				ms_PowerUp[i,P_Y]+=((ms_iCharY-ms_PowerUp[i,P_Y])>>(6-ms_PowerUp[i,P_FRAME]));
 
 				// If the ship dies mid-collection, the pickup goes back to bouncing.
-				if(ms_iCharState==CHAR_STATE_DESTROYED)
+				if(ms_iCharState==CHARST_DEAD)
 				{
-					ms_PowerUp[i,POWERUP_STATE]=0;
-					ms_PowerUp[i,POWEPUP_ANIM]=0;
+					ms_PowerUp[i,P_STATE]=0;
+					ms_PowerUp[i,P_FRAME]=0;
 				}
-				else if(ms_PowerUp[i,POWEPUP_ANIM]==5)
+				else if(ms_PowerUp[i,P_FRAME]==5)
 				{
-					if(ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_1UP)
+					if(ms_PowerUp[i,P_TYPE]==PWUPTYPE_1UP)
 					{
 						SndManager.PlayFX(SND_POWERUP,false);
 						ms_iCharLives++;
 					}
-					else if(ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_PWUP || ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_SPWUP)
+					else if(ms_PowerUp[i,P_TYPE]==PWUPTYPE_PWUP || ms_PowerUp[i,P_TYPE]==PWUPTYPE_SPWUP)
 					{
 						SndManager.PlayFX((int)SoundFX.PowerUp,false);
-						ms_iCharPowUps+=ms_PowerUp[i,POWERUP_DATA];
+						ms_iCharPowUps+=ms_PowerUp[i,P_DATA];
 						// Overflowing power-ups turn into 1000 points, and the type changes so the
 						// score label is shown.
 						if(ms_iCharPowUps>MAX_CHAR_POWER_UPS)
@@ -750,23 +750,23 @@ namespace WingWarriors
 							ms_iCharPowUps=MAX_CHAR_POWER_UPS;
 
 							ms_iCharScore+=1000;
-							ms_PowerUp[i,POWERUP_TYPE]=PWUPTYPE_1000;
+							ms_PowerUp[i,P_TYPE]=PWUPTYPE_1000;
 						}
 					}
-					else if(ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_BOMB)
+					else if(ms_PowerUp[i,P_TYPE]==PWUPTYPE_BOMB)
 					{
 					}
 					//--------------------------------------------
-					ms_PowerUp[i,POWERUP_STATE]=2;
-					ms_PowerUp[i,POWEPUP_ANIM]=0;
+					ms_PowerUp[i,P_STATE]=2;
+					ms_PowerUp[i,P_FRAME]=0;
 				}
 			}
-			else if(ms_PowerUp[i,POWERUP_STATE]==2)
+			else if(ms_PowerUp[i,P_STATE]==2)
 			{
-				ms_PowerUp[i,POWERUP_X]+=32;
-				ms_PowerUp[i,POWERUP_Y]-=64;
+				ms_PowerUp[i,P_X]+=32;
+				ms_PowerUp[i,P_Y]-=64;
 				// The label drifts up-right and is removed after about 121 frames.
-				if(ms_PowerUp[i,POWEPUP_ANIM]++>120)
+				if(ms_PowerUp[i,P_FRAME]++>120)
 				{
 					ms_bPowerUpActive[i]=false;
 				}
@@ -783,51 +783,51 @@ namespace WingWarriors
 	{
 		if(ms_bPowerUpActive[i])
 		{
-			x=renderX(ms_PowerUp[i,POWERUP_X]>>8);
-			y=renderY(ms_PowerUp[i,POWERUP_Y]>>8);
+			x=renderX(ms_PowerUp[i,P_X]>>8);
+			y=renderY(ms_PowerUp[i,P_Y]>>8);
 
-			if(ms_PowerUp[i,POWERUP_STATE]<2)
+			if(ms_PowerUp[i,P_STATE]<2)
 			{
-				GfxManager.DrawSprite(_g,POWER_SPRID[ms_PowerUp[i,POWERUP_TYPE]][0],
+				GfxManager.DrawSprite(_g,POWER_SPRID[ms_PowerUp[i,P_TYPE]][0],
 									  x,y,0,0,uint.MaxValue);
 
 				int	iAnimFrame=0;
 
 				// Anim frames 0-4 play at the start of each STGCLEAR_TRANSITION_FRAMES cycle; the
 				// rest hold frame 0.
-				if(ms_PowerUp[i,POWEPUP_ANIM]%STGCLEAR_TRANSITION_FRAMES<5)
-					iAnimFrame=ms_PowerUp[i,POWEPUP_ANIM]%STGCLEAR_TRANSITION_FRAMES;
+				if(ms_PowerUp[i,P_FRAME]%STGCLEAR_TRANSITION_FRAMES<5)
+					iAnimFrame=ms_PowerUp[i,P_FRAME]%STGCLEAR_TRANSITION_FRAMES;
 
-				if(ms_PowerUp[i,POWERUP_TYPE]==PWUPTYPE_SPWUP)
+				if(ms_PowerUp[i,P_TYPE]==PWUPTYPE_SPWUP)
 					GfxManager.DrawSprite(_g,69,
 										  x,y,0,0,uint.MaxValue);
 
 				GfxManager.DrawSprite(_g,66+iAnimFrame+4,
 									  x,y,0,0,uint.MaxValue);
 			}
-			else if(ms_PowerUp[i,POWERUP_STATE]==2)
+			else if(ms_PowerUp[i,P_STATE]==2)
 			{
 				int	dalpha=255;
-				if(ms_PowerUp[i,POWEPUP_ANIM]<7)
+				if(ms_PowerUp[i,P_FRAME]<7)
 				{
 					// Fades in over 7 frames, then fades out after frame 90.
-					dalpha=(255*(ms_PowerUp[i,POWEPUP_ANIM]))/7;
+					dalpha=(255*(ms_PowerUp[i,P_FRAME]))/7;
 				}
-				if(ms_PowerUp[i,POWEPUP_ANIM]>90)
+				if(ms_PowerUp[i,P_FRAME]>90)
 				{
-					dalpha=255-(255*(ms_PowerUp[i,POWEPUP_ANIM]-90)/STGCLEAR_TRANSITION_FRAMES);
+					dalpha=255-(255*(ms_PowerUp[i,P_FRAME]-90)/STGCLEAR_TRANSITION_FRAMES);
 				}
 				if(dalpha>0)
 				{
 					ModeMenu.RunInterfaceColor(40);
 					uint dcolor=(uint)((dalpha<<24)|0xffffff);
 
-					GfxManager.DrawSprite(_g,POWER_SPRID[ms_PowerUp[i,POWERUP_TYPE]][1],
+					GfxManager.DrawSprite(_g,POWER_SPRID[ms_PowerUp[i,P_TYPE]][1],
 										  x+(FntManager.SHADOW_PIXELS<<1),y+(FntManager.SHADOW_PIXELS<<1),0,0,dcolor);
 
 					dcolor=(uint)((dalpha<<24)|(ModeMenu.ms_iLightRed<<16)|(ModeMenu.ms_iLightGreen<<8)|ModeMenu.ms_iLightBlue);
 
-					GfxManager.DrawSprite(_g,POWER_SPRID[ms_PowerUp[i,POWERUP_TYPE]][1],
+					GfxManager.DrawSprite(_g,POWER_SPRID[ms_PowerUp[i,P_TYPE]][1],
 										  x,y,0,0,dcolor);
 					_g.setAlpha(255);
 				}
@@ -878,7 +878,7 @@ namespace WingWarriors
 
  private static void InitExpandingCircle(int _iX,int _iY,int _iSize)
 {
-	for(int i=0; i<MAX_EXCIRCLES; i++)
+	for(int i=0; i<MAX_CIRCLES; i++)
 	{
 		if(!ms_bCircleActive[i])
 		{
@@ -896,13 +896,13 @@ namespace WingWarriors
 
  private static void RunExpandingCircle()
 {
-	for(int i=0; i<MAX_EXCIRCLES; i++)
+	for(int i=0; i<MAX_CIRCLES; i++)
 	{
 		if(ms_bCircleActive[i])
 		{
 			// Lifetime uses wall-clock milliseconds, not frames, so expiry does not depend on the
 			// frame rate.
-			if(java.lang.System.currentTimeMillis()-ms_lCircleTime[i]>STGCLEAR_TRANSITION_TIMER)
+			if(java.lang.System.currentTimeMillis()-ms_lCircleTime[i]>CIRCLE_MILLIS)
 			{
 				ms_bCircleActive[i]=false;
 			}
@@ -915,7 +915,7 @@ namespace WingWarriors
 	int	x,y,dalpha,dcircle;
 	long	ctime=java.lang.System.currentTimeMillis();
 
-	for(int i=0; i<MAX_EXCIRCLES; i++)
+	for(int i=0; i<MAX_CIRCLES; i++)
 	{
 		if(ms_bCircleActive[i])
 		{
@@ -924,9 +924,9 @@ namespace WingWarriors
 			y=renderY(ms_Circles[i,1]>>8);
 
 			// Size grows linearly from 0 to _iSize while alpha falls from 255 to 0 over
-			// STGCLEAR_TRANSITION_TIMER ms.
-			dcircle=(int)((ms_Circles[i,2]*(ctime-ms_lCircleTime[i]))/(long)STGCLEAR_TRANSITION_TIMER);
-			dalpha=255-(int)((255*(ctime-ms_lCircleTime[i]))/(long)STGCLEAR_TRANSITION_TIMER);
+			// CIRCLE_MILLIS ms.
+			dcircle=(int)((ms_Circles[i,2]*(ctime-ms_lCircleTime[i]))/(long)CIRCLE_MILLIS);
+			dalpha=255-(int)((255*(ctime-ms_lCircleTime[i]))/(long)CIRCLE_MILLIS);
 			
 			_g.setAlpha(dalpha);
 			_g.drawRoundRect(x-(dcircle>>1),y-(dcircle>>1),dcircle,dcircle);

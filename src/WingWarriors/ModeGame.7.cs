@@ -10,8 +10,6 @@ using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using java.io;
 using javax.microedition;
 using javax.microedition.lcdui;
-using javax.microedition.m3g;
-using javax.microedition.media;
 
 namespace WingWarriors
 {
@@ -157,7 +155,7 @@ namespace WingWarriors
 							// Fades to fully transparent as the frame reaches 40, the same point
 							// where RunExplosion frees the slot.
 							_g.setAlpha(255 - ((255 * ms_Explossion[i, 4]) / 40));
-							_g.drawImage(GfxManager.ms_vImages[31], _iX, _iY, soft8Graphics.HCENTER | soft8Graphics.VCENTER);
+							_g.drawImage(GfxManager.ms_vImages[31], _iX, _iY, Graphics.HCENTER | Graphics.VCENTER);
 							
 							// Angle and scale are restored so later draws on the shared Graphics
 							// are not rotated or scaled.
@@ -199,19 +197,19 @@ namespace WingWarriors
 						{
 							_g.setImageAngle(ms_Explossion[i, 4]);
 							_g.setImageSize(ms_fExplossion[i, 0], ms_fExplossion[i, 0]);
-							_g.setBlendMode(BlendMode.kAdd);
+							_g.setBlendMode(Graphics.BM_ADDITIVE);
 							// Sprite entries start at 183 + frame, so frames 1 to 5 pick
 							// consecutive cells of image 30.
 							_g.drawRegion(GfxManager.ms_vImages[30], 
 								GfxManager.SPRITE_DATA[183 + ms_Explossion[i, 4]][1], GfxManager.SPRITE_DATA[183 + ms_Explossion[i, 4]][2], 
-								GfxManager.SPRITE_DATA[183 + ms_Explossion[i, 4]][3], GfxManager.SPRITE_DATA[183 + ms_Explossion[i, 4]][4], 0, _iX, _iY, soft8Graphics.HCENTER | soft8Graphics.VCENTER);
+								GfxManager.SPRITE_DATA[183 + ms_Explossion[i, 4]][3], GfxManager.SPRITE_DATA[183 + ms_Explossion[i, 4]][4], 0, _iX, _iY, Graphics.HCENTER | Graphics.VCENTER);
 							
 							_g.setImageAngle(0);
 							_g.setImageSize(256, 256);
 							
 							// Additive blending must be turned off again before anything else is
 							// drawn.
-							_g.setBlendMode(BlendMode.kNone);
+							_g.setBlendMode(Graphics.BM_ALPHA);
 						}
 					}
 				}
@@ -263,11 +261,11 @@ namespace WingWarriors
 				{
 					int _iX = renderX(ms_iLight[i, 0] >> 8);
 					int _iY = renderY(ms_iLight[i, 1] >> 8);
-					_g.setBlendMode(BlendMode.kAdd);
+					_g.setBlendMode(Graphics.BM_ADDITIVE);
 					_g.setImageColor(ms_iLightColor[i]);
 					_g.setAlpha(ms_iLight[i, 4]);
-					_g.drawImage(GfxManager.ms_vImages[28], _iX, _iY, soft8Graphics.HCENTER | soft8Graphics.VCENTER);
-					_g.setBlendMode(BlendMode.kNone);
+					_g.drawImage(GfxManager.ms_vImages[28], _iX, _iY, Graphics.HCENTER | Graphics.VCENTER);
+					_g.setBlendMode(Graphics.BM_ALPHA);
 					// Tint is reset to white so following images draw in their own colours.
 					_g.setImageColor(0xFFFFFFFF);
 				}
@@ -336,9 +334,9 @@ namespace WingWarriors
 				_g.setColor(ModeMenu.ms_iRevRed, ModeMenu.ms_iRevGreen, ModeMenu.ms_iRevBlue);
 				// Each text line is drawn twice, first as a shadow offset by one pixel, then in
 				// white on top.
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[65], EXPSIZE_BIG_1 + 1, _iBarY + 1, soft8Graphics.HCENTER | soft8Graphics.VCENTER, AppMain.ms_iStateFrames - STGCLEAR_TRANSITION_FRAMES);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[65], EXPSIZE_BIG_1 + 1, _iBarY + 1, Graphics.HCENTER | Graphics.VCENTER, AppMain.ms_iStateFrames - STGCLEAR_TRANSITION_FRAMES);
 				_g.setColor(0xFFFFFFFF);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[65], EXPSIZE_BIG_1, _iBarY, soft8Graphics.HCENTER | soft8Graphics.VCENTER, AppMain.ms_iStateFrames - STGCLEAR_TRANSITION_FRAMES);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[65], EXPSIZE_BIG_1, _iBarY, Graphics.HCENTER | Graphics.VCENTER, AppMain.ms_iStateFrames - STGCLEAR_TRANSITION_FRAMES);
 				
 				// ------------ scores
 				_iBarY += 160;
@@ -350,11 +348,11 @@ namespace WingWarriors
 				_g.setColor(ModeMenu.ms_iRevRed, ModeMenu.ms_iRevGreen, ModeMenu.ms_iRevBlue);
 				// Labels are right-aligned and values left-aligned; ms_iBonusX slides each pair
 				// apart or together.
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[66], 45 - ms_iBonusX[0] + 1, _iBarY + 1, soft8Graphics.RIGHT | soft8Graphics.VCENTER, -1);
-				FntManager.DrawFont(_g, 1, ms_iMaxChainScore.ToString(), 544 - 45 + ms_iBonusX[0] + 1, _iBarY + 1, soft8Graphics.LEFT | soft8Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[66], 45 - ms_iBonusX[0] + 1, _iBarY + 1, Graphics.RIGHT | Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, ms_iMaxChainScore.ToString(), 544 - 45 + ms_iBonusX[0] + 1, _iBarY + 1, Graphics.LEFT | Graphics.VCENTER, -1);
 				_g.setColor(0xFFFFFFFF);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[66], 45 - ms_iBonusX[0], _iBarY, soft8Graphics.RIGHT | soft8Graphics.VCENTER, -1);
-				FntManager.DrawFont(_g, 1, ms_iMaxChainScore.ToString(), 544 - 45 + ms_iBonusX[0], _iBarY, soft8Graphics.LEFT | soft8Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[66], 45 - ms_iBonusX[0], _iBarY, Graphics.RIGHT | Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, ms_iMaxChainScore.ToString(), 544 - 45 + ms_iBonusX[0], _iBarY, Graphics.LEFT | Graphics.VCENTER, -1);
 				
 				_iBarY += CLEAR_TXT_MARGIN;
 
@@ -363,11 +361,11 @@ namespace WingWarriors
 				
 				_g.setAlpha(255);
 				_g.setColor(ModeMenu.ms_iRevRed, ModeMenu.ms_iRevGreen, ModeMenu.ms_iRevBlue);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[67], 45 - ms_iBonusX[1] + 1, _iBarY + 1, soft8Graphics.RIGHT | soft8Graphics.VCENTER, -1);
-				FntManager.DrawFont(_g, 1, ms_iPerfectScore.ToString(), 544 - 45 + ms_iBonusX[1] + 1, _iBarY + 1, soft8Graphics.LEFT | soft8Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[67], 45 - ms_iBonusX[1] + 1, _iBarY + 1, Graphics.RIGHT | Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, ms_iPerfectScore.ToString(), 544 - 45 + ms_iBonusX[1] + 1, _iBarY + 1, Graphics.LEFT | Graphics.VCENTER, -1);
 				_g.setColor(0xFFFFFFFF);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[67], 45 - ms_iBonusX[1], _iBarY, soft8Graphics.RIGHT | soft8Graphics.VCENTER, -1);
-				FntManager.DrawFont(_g, 1, ms_iPerfectScore.ToString(), 544 - 45 + ms_iBonusX[1], _iBarY, soft8Graphics.LEFT | soft8Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[67], 45 - ms_iBonusX[1], _iBarY, Graphics.RIGHT | Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, ms_iPerfectScore.ToString(), 544 - 45 + ms_iBonusX[1], _iBarY, Graphics.LEFT | Graphics.VCENTER, -1);
 				
 				_iBarY += CLEAR_TXT_MARGIN;
 				
@@ -376,11 +374,11 @@ namespace WingWarriors
 				
 				_g.setAlpha(255);
 				_g.setColor(ModeMenu.ms_iRevRed, ModeMenu.ms_iRevGreen, ModeMenu.ms_iRevBlue);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[28], 45 - ms_iBonusX[2] + 1, _iBarY + 1, soft8Graphics.RIGHT | soft8Graphics.VCENTER, -1);
-				FntManager.DrawFont(_g, 1, ms_iCharScore.ToString(), 544 - 45 + ms_iBonusX[2] + 1, _iBarY + 1, soft8Graphics.LEFT | soft8Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[28], 45 - ms_iBonusX[2] + 1, _iBarY + 1, Graphics.RIGHT | Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, ms_iCharScore.ToString(), 544 - 45 + ms_iBonusX[2] + 1, _iBarY + 1, Graphics.LEFT | Graphics.VCENTER, -1);
 				_g.setColor(0xFFFFFFFF);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[28], 45 - ms_iBonusX[2], _iBarY, soft8Graphics.RIGHT | soft8Graphics.VCENTER, -1);
-				FntManager.DrawFont(_g, 1, ms_iCharScore.ToString(), 544 - 45 + ms_iBonusX[2], _iBarY, soft8Graphics.LEFT | soft8Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[28], 45 - ms_iBonusX[2], _iBarY, Graphics.RIGHT | Graphics.VCENTER, -1);
+				FntManager.DrawFont(_g, 1, ms_iCharScore.ToString(), 544 - 45 + ms_iBonusX[2], _iBarY, Graphics.LEFT | Graphics.VCENTER, -1);
 			}
 		}
 		
@@ -440,9 +438,9 @@ namespace WingWarriors
 					
 					// Black shadow two pixels down-right, then the yellow text over it.
 					_g.setColor(ms_ScoreTxt[i, 4], 0, 0, 0);
-					FntManager.DrawFont(_g, 2, "+" + ms_ScoreTxt[i, 3], _iX + 2, _iY + 2, soft8Graphics.HCENTER | soft8Graphics.VCENTER, -1);
+					FntManager.DrawFont(_g, 2, "+" + ms_ScoreTxt[i, 3], _iX + 2, _iY + 2, Graphics.HCENTER | Graphics.VCENTER, -1);
 					_g.setColor(ms_ScoreTxt[i, 4], 255, 255, 20);
-					FntManager.DrawFont(_g, 2, "+" + ms_ScoreTxt[i, 3], _iX, _iY, soft8Graphics.HCENTER | soft8Graphics.VCENTER, -1);
+					FntManager.DrawFont(_g, 2, "+" + ms_ScoreTxt[i, 3], _iX, _iY, Graphics.HCENTER | Graphics.VCENTER, -1);
 				}
 			}	
 		}

@@ -612,6 +612,8 @@ namespace WingWarriors
 		private const int BULLET_KEY_B = 1;
 		
 		private const int BULLET_POWERUPS = 5;
+		// The highest power-up level: levels run 0 to BULLET_POWERUPS-1.
+		private const int MAX_CHAR_POWER_UPS = BULLET_POWERUPS - 1;
 		
 		private static int[,] ms_Bullet;
 		private static bool[] ms_bBulletActive;
@@ -740,6 +742,9 @@ namespace WingWarriors
 
 		private const int MAX_CIRCLES = 16;
 		private const int CIRCLE_MILLIS = 500;
+		
+		// Frames a small hit spark lives: GfxManager.InsertParticle takes the life as its ninth argument.
+		private const int PARTICLE_TYPE_SMALL = 15;
 		
 		private const int CIRCLE_SMALL = 544;
 		private const int CIRCLE_MEDIUM = 562+163;
