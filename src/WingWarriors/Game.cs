@@ -17,7 +17,7 @@ namespace WingWarriors {
 
 		public static bool	ms_bRun 							= true;
 		public static bool	ms_bPause							= false;
-		public static int	ms_iScreenTouched_Map 				= GameScreenMap.TYPE_NONE;
+		public static int	ms_iScreenTouched_Map 				= ACTION_UP;
 		
 		public static int 	ms_iKeyInt_Map;
 		
@@ -41,6 +41,20 @@ namespace WingWarriors {
 		public const short 	BUTTON_SELECT				= 10;
 		public const short 	BUTTON_START				= 11;
 		
+		// Keyboard Integer Binary Map masks
+		public const int 	KEY_UP						= 1 << KEYINT_UP;
+		public const int 	KEY_DOWN					= 1 << KEYINT_DOWN;
+		public const int 	KEY_LEFT					= 1 << KEYINT_LEFT;
+		public const int 	KEY_RIGHT					= 1 << KEYINT_RIGHT;
+		public const int 	KEY_FIRE1					= 1 << BUTTON_CROSS;
+		public const int 	KEY_FIRE2					= 1 << BUTTON_CIRCLE;
+		public const int 	KEY_FIRE3					= 1 << BUTTON_TRIANGLE;
+		public const int 	KEY_FIRE4					= 1 << BUTTON_SQUARE;
+		public const int 	KEY_BOMB1					= 1 << BUTTON_R;
+		public const int 	KEY_BOMB2					= 1 << BUTTON_L;
+		public const int 	KEY_SEL						= 1 << BUTTON_SELECT;
+		public const int 	KEY_START					= 1 << BUTTON_START;
+		
 		public const int ACTION_UP						= 0;
 		public const int ACTION_DOWN					= 1;
 		public const int ACTION_MOVE					= 2;
@@ -55,11 +69,11 @@ namespace WingWarriors {
 		/// taps, so a slide keeps being reported on every poll while the finger moves.
 		/// </summary>
 		public static bool GameScreenTouched(bool _bResetTouch,bool _bGetMove) {
-			bool bResult = ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || (ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE && _bGetMove);
+			bool bResult = ms_iScreenTouched_Map == ACTION_DOWN || (ms_iScreenTouched_Map == ACTION_MOVE && _bGetMove);
 			
 			if ((bResult && _bResetTouch) && _bGetMove == false) {
 				ms_bResetScreenTouch	= true;
-				ms_iScreenTouched_Map	= GameScreenMap.TYPE_NONE;
+				ms_iScreenTouched_Map	= ACTION_UP;
 			}
 			
 			return bResult;
@@ -68,24 +82,24 @@ namespace WingWarriors {
 		public static bool GameScreenTouched(float _fX0,float _fY0,float _fX1,float _fY1,bool _bResetTouch,bool _bGetMove) {
 			// The bounds are strict, so a touch exactly on an edge of the rectangle does not count
 			// as inside it.
-			bool bResult = ((ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || (ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE && _bGetMove))	&&
+			bool bResult = ((ms_iScreenTouched_Map == ACTION_DOWN || (ms_iScreenTouched_Map == ACTION_MOVE && _bGetMove))	&&
 											(ms_iScreenTouched_X > _fX0 && ms_iScreenTouched_X < _fX1 && ms_iScreenTouched_Y > _fY0 && ms_iScreenTouched_Y < _fY1));
 			
 			if ((bResult && _bResetTouch) && _bGetMove == false) {
 				ms_bResetScreenTouch	= true;
-				ms_iScreenTouched_Map	= GameScreenMap.TYPE_NONE;
+				ms_iScreenTouched_Map	= ACTION_UP;
 			}
 			
 			return bResult;
 		}
 		
 		public static bool GameScreenTouched(int _iX0,int _iY0,int _iX1,int _iY1,bool _bResetTouch,bool _bGetMove) {
-			bool bResult = ((ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || (ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE && _bGetMove))	&&
+			bool bResult = ((ms_iScreenTouched_Map == ACTION_DOWN || (ms_iScreenTouched_Map == ACTION_MOVE && _bGetMove))	&&
 											(ms_iScreenTouched_X > _iX0 && ms_iScreenTouched_X < _iX1 && ms_iScreenTouched_Y > _iY0 && ms_iScreenTouched_Y < _iY1));
 			
 			if ((bResult && _bResetTouch ) && _bGetMove == false) {
 				ms_bResetScreenTouch	= true;
-				ms_iScreenTouched_Map	= GameScreenMap.TYPE_NONE;
+				ms_iScreenTouched_Map	= ACTION_UP;
 			}
 				
 			return bResult;
@@ -94,18 +108,18 @@ namespace WingWarriors {
 		/// <summary>
 		/// Fires on release rather than on press. While the finger is down, it only records whether
 		/// the touch lies in the bottom-left or bottom-right icon-sized corner. Once the map
-		/// returns to TYPE_NONE, a recorded flag is consumed and returns true once.
+		/// returns to ACTION_UP, a recorded flag is consumed and returns true once.
 		/// </summary>
 		public static bool GameScreenSoftkey(int _iSoftKey) {
 			bool _bResult = false;
 			
-			if (ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE) {
+			if (ms_iScreenTouched_Map == ACTION_DOWN || ms_iScreenTouched_Map == ACTION_MOVE) {
 				// Left key area: x below ICON_SIZE_X and y within ICON_SIZE_Y of the bottom edge.
 				if (_iSoftKey == TOUCH_L_SOFTK)
 					ms_bSoftLeft = (ms_iScreenTouched_X < GfxManager.ICON_SIZE_X && ms_iScreenTouched_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y));
 					else if (_iSoftKey == TOUCH_R_SOFTK)
 						ms_bSoftRight = (ms_iScreenTouched_X > (GfxManager.DISPLAY_WIDTH - GfxManager.ICON_SIZE_X) && ms_iScreenTouched_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y));
-			} else if(ms_iScreenTouched_Map == GameScreenMap.TYPE_NONE) {
+			} else if(ms_iScreenTouched_Map == ACTION_UP) {
 				if (_iSoftKey == TOUCH_L_SOFTK && ms_bSoftLeft) {
 					ms_bSoftLeft	= false;
 					_bResult		= true;
@@ -127,10 +141,10 @@ namespace WingWarriors {
 		public static bool GameScreenSoftkeyOrigin(int _iSoftKey) {
 			bool _bResult = false;
 			
-			if (ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE) {
+			if (ms_iScreenTouched_Map == ACTION_DOWN || ms_iScreenTouched_Map == ACTION_MOVE) {
 						ms_bSoftRight = (ms_iScreenTouched_X > (GfxManager.DISPLAY_WIDTH - GfxManager.ICON_SIZE_X) && ms_iScreenTouched_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y) &&
 						(ms_iScreenOrigin_X > (GfxManager.DISPLAY_WIDTH - GfxManager.ICON_SIZE_X) && ms_iScreenOrigin_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y)));
-			} else if(ms_iScreenTouched_Map == GameScreenMap.TYPE_NONE) {
+			} else if(ms_iScreenTouched_Map == ACTION_UP) {
 					if (_iSoftKey == TOUCH_R_SOFTK && ms_bSoftRight) {
 						_bResult 		= true;
 						ms_bSoftRight	= false;
@@ -144,7 +158,7 @@ namespace WingWarriors {
 		/// Bit n of ms_iKeyInt_Map holds key n (0..11). For example, BUTTON_CROSS is 1 &lt;&lt; 4 =
 		/// 16.
 		/// </summary>
-		public static bool GameKeyPressed(short _iGameKeyCode,bool _bResetGameKey) {
+		public static bool GameKeyPressed(short _iGameKeyCode,bool _bResetGameKey = true) {
 			bool bResult = ((ms_iKeyInt_Map &(1 << _iGameKeyCode)) != 0);
 			
 			if ((bResult != false) && (_bResetGameKey)) {

@@ -180,7 +180,7 @@ namespace WingWarriors
 				{
 					ms_iAnalogLeft = 0;
 				}
-				if ( Game.GameKeyPressed ( ( int ) KEY.UP, true ) || ms_iAnalogUp == 1 )
+				if ( Game.GameKeyPressed ( ( int ) Game.KEYINT_UP, true ) || ms_iAnalogUp == 1 )
 				{
 					// Moving up from option 0 wraps to the last option.
 					ms_iMarkedOption = ( short ) ( ( ms_iNumOptions + ms_iMarkedOption - 1 ) % ms_iNumOptions );
@@ -195,7 +195,7 @@ namespace WingWarriors
 					}
 					ms_bOptChanged = true;
 				}
-				else if ( Game.GameKeyPressed ( ( int ) KEY.DOWN, true ) || ms_iAnalogDown == 1 )
+				else if ( Game.GameKeyPressed ( ( int ) Game.KEYINT_DOWN, true ) || ms_iAnalogDown == 1 )
 				{
 					ms_iMarkedOption = ( short ) ( ( ms_iNumOptions + ms_iMarkedOption + 1 ) % ms_iNumOptions );
 					if ( ms_iMaxVisibleItems < ms_iNumOptions )
@@ -210,7 +210,7 @@ namespace WingWarriors
 				else if ( ms_iOptionTextID [ ms_iMarkedOption ].Length > 1 )
 				{
 					//cambiar subopciones
-					if ( Game.GameKeyPressed ( ( int ) KEY.LEFT, true ) || ms_iAnalogLeft == 1 )
+					if ( Game.GameKeyPressed ( ( int ) Game.KEYINT_LEFT, true ) || ms_iAnalogLeft == 1 )
 					{
 						// The assignment inside the comparison updates the sub-option, and the
 						// label is only refreshed when the index actually changed.
@@ -220,7 +220,7 @@ namespace WingWarriors
 							ms_bSubOptChanged = true;
 						}
 					}
-					else if ( Game.GameKeyPressed ( ( int ) KEY.RIGHT, true ) || ms_iAnalogRight == 1 )
+					else if ( Game.GameKeyPressed ( ( int ) Game.KEYINT_RIGHT, true ) || ms_iAnalogRight == 1 )
 					{
 						ms_iSubOption [ ms_iMarkedOption ] = ( short ) ( ( ms_iOptionTextID [ ms_iMarkedOption ].Length + ms_iSubOption [ ms_iMarkedOption ] + 1 ) % ms_iOptionTextID [ ms_iMarkedOption ].Length );
 						ms_vLabels [ ms_iMarkedOption ].Text = ms_vText [ ms_iOptionTextID [ ms_iMarkedOption ] [ ms_iSubOption [ ms_iMarkedOption ] ] ];
@@ -230,7 +230,7 @@ namespace WingWarriors
 
 				// Runs after touch and the directions in the same frame, so a frame can both
 				// change the option and select it.
-				if ( Game.GameKeyPressed ( ( int ) KEY.SELECT, true ) || Game.GameKeyPressed ( ( int ) KEY.FIRE, true ) || Game.GameScreenSoftkey ( 0 ) )
+				if ( Game.GameKeyPressed ( ( int ) Game.BUTTON_SELECT, true ) || Game.GameKeyPressed ( ( int ) Game.BUTTON_CIRCLE, true ) || Game.GameScreenSoftkey ( 0 ) )
 				{
 					if ( !ms_bAllowFireChange || ms_iOptionTextID [ ms_iMarkedOption ].Length == 1 )
 					{

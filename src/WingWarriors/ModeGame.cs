@@ -102,15 +102,15 @@ namespace WingWarriors
 		static private int MENU_BOX_H = 350;
 		static private short MENU_Y = 272;
 		
-		private static int BOSSTALK_HEIGHT = AppMain.ARCADE_SCREEN_HEIGHT / 3;
+		private static int BOSSTALK_HEIGHT = Define.SIZEY / 3;
 		private static int BOSSTALK_FACEY_P1 = BOSSTALK_HEIGHT/2 - 8;
 		private static int BOSSTALK_FACEY_P2 = GfxManager.BACK_SCREEN_HEIGHT - BOSSTALK_HEIGHT/2 + 8;
 		private static int BOSSTALK_NAMEY_H = 16;
 		private static int BOSSTALK_NAMEY_P1 = BOSSTALK_HEIGHT - 42;
 		private static int BOSSTALK_NAMEY_P2 = GfxManager.BACK_SCREEN_HEIGHT - BOSSTALK_HEIGHT + 42 + BOSSTALK_NAMEY_H;
 		
-		private static int WARNING_BARY_UP = AppMain.ARCADE_SCREEN_CENTER_Y - 24;
-		private static int WARNING_BARY_DOWN = AppMain.ARCADE_SCREEN_CENTER_Y + 24;
+		private static int WARNING_BARY_UP = Define.SIZEY2 - 24;
+		private static int WARNING_BARY_DOWN = Define.SIZEY2 + 24;
 		
 		static private short[][] GAMEMENU_TEXTID = new short[][] { 
 		    new short[] { -1, 2, 3 },
@@ -138,14 +138,14 @@ namespace WingWarriors
 		
 		
 		public static int[][] SCROLL_SPRITES = new int[][] {
-			new int[]{25,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT}, /* sea */
-			new int[]{ 26,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* clouds */
-			new int[]{ 27,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* comets */
-			new int[]{ 28,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* orange road */
-			new int[]{ 29,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* sea */
-			new int[]{ 30,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* planet cloud */
-			new int[]{ 31,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* purple bridges */
-			new int[]{ 32,AppMain.ARCADE_SCREEN_WIDTH/2,AppMain.ARCADE_SCREEN_HEIGHT }, /* metallic boxes */
+			new int[]{25,Define.SIZEX/2,Define.SIZEY}, /* sea */
+			new int[]{ 26,Define.SIZEX/2,Define.SIZEY }, /* clouds */
+			new int[]{ 27,Define.SIZEX/2,Define.SIZEY }, /* comets */
+			new int[]{ 28,Define.SIZEX/2,Define.SIZEY }, /* orange road */
+			new int[]{ 29,Define.SIZEX/2,Define.SIZEY }, /* sea */
+			new int[]{ 30,Define.SIZEX/2,Define.SIZEY }, /* planet cloud */
+			new int[]{ 31,Define.SIZEX/2,Define.SIZEY }, /* purple bridges */
+			new int[]{ 32,Define.SIZEX/2,Define.SIZEY }, /* metallic boxes */
 		};
 		
 		private static int ms_iGameMaxScrollY;
@@ -156,9 +156,9 @@ namespace WingWarriors
 														  };
 		
 		public static int[] BOSS_SCROLL_SIZE = new int[] { 
-		                                                   AppMain.ARCADE_SCREEN_HEIGHT << 8,
-														   AppMain.ARCADE_SCREEN_HEIGHT << 8,
-														   AppMain.ARCADE_SCREEN_HEIGHT << 8 };
+		                                                   Define.SIZEY << 8,
+														   Define.SIZEY << 8,
+														   Define.SIZEY << 8 };
 		
 		private static int ms_iCloudY1;
 		private static int ms_iCloudY2;
@@ -872,7 +872,7 @@ namespace WingWarriors
 			
 			switch (AppMain.ms_iState)
 			{
-				case AppMain.STATE_GAME_INIT:
+				case AppMain.ST_GAME_LOADING:
 				
 					// Gameplay runs at 30 frames per second; frame counts such as INTRO_FRAMES and
 					// LIFEUP_FRAMES are counted against this rate.
@@ -1015,13 +1015,13 @@ namespace WingWarriors
 					
 					// Init finishes by moving straight to the stage intro; that state's own setup
 					// then resets the per-attempt play data.
-					AppMain.RequestStateChange(AppMain.STATE_GAME_STAGEINTRO);
+					AppMain.RequestStateChange(AppMain.ST_GAME_PLAYING);
 					break;
-				case AppMain.STATE_GAME_STAGEINTRO:
+				case AppMain.ST_GAME_PLAYING:
 				
 					// The fade-in is only restarted when arriving from init; other routes into the
 					// intro keep the current fade state.
-					if ( AppMain.ms_iPrevState == AppMain.STATE_GAME_INIT )
+					if ( AppMain.ms_iPrevState == AppMain.ST_GAME_LOADING )
 						Game.ms_bFadingIn = true;
 				
 					ms_bTouchScreenPressed = false;
@@ -1080,7 +1080,7 @@ namespace WingWarriors
 					ms_bFlashEffect = false;
 					break;
 					
-				case AppMain.STATE_GAME_INTROCOMPLETED:
+				case AppMain.ST_GAME_BOSSCOMING:
 					// Only live states are reset to normal; a dead or already-cleared state is
 					// left for its own handling.
 					if ( ms_iCharState < CHARST_DEAD )
@@ -1105,13 +1105,13 @@ namespace WingWarriors
 					
 					break;
 					
-				case AppMain.STATE_GAME_TALKINITIAL:
+				case AppMain.ST_GAME_BOSSINTRO:
 					// Dialogue starts from its first line each time the boss talk begins.
 					ms_iSpeechIndex = 0;
 					ms_iSpeechFrame = 0;
 					break;
 					
-				case AppMain.STATE_GAME_INBOSSBATTLE:
+				case AppMain.ST_GAME_BOSSFIGHT:
 					// The gauge maximum is read from the boss type's table life, so the boss slot
 					// saved after the intro must still hold the boss.
 					ms_iBossMaxLifeGauge = ENEMY_DATA[ms_iEnemy[ms_iBossIndex,E_iTYPE]][EDATA_LIFE];
@@ -1119,7 +1119,7 @@ namespace WingWarriors
 					break;
 					
 				
-				case AppMain.STATE_GAME_STAGECLEAR:
+				case AppMain.ST_GAME_STGCLEAR:
 				
 					
 					// Progress is saved only when a new furthest stage is reached, and never from

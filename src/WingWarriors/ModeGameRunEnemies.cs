@@ -180,14 +180,13 @@ namespace WingWarriors
 						case 5:
 						#region type e
 						{
-							// Boss phase 0 waits while the app shows the logo, keeping the y speed
-							// at 0, and starts the fight only once the game intro state is
-							// reached.
+							// Boss phase 0 waits while the boss talks, keeping the y speed at 0,
+							// and starts the fight only once the boss fight state is reached.
 							if (ms_iEnemy[i,5] == 0)
 							{
 								ms_iEnemy[i,9] = 97;
-								if (AppMain.ms_iState == (int)AppMain.STATE.MAIN_LOGO) ms_iEnemy[i,4] = 0; // reset position
-								if (AppMain.ms_iState == (int)AppMain.STATE.GAME_INTRO) { ms_iEnemy[i,6] = 1; }
+								if (AppMain.ms_iState == (int)AppMain.ST_GAME_BOSSINTRO) ms_iEnemy[i,4] = 0; // reset position
+								if (AppMain.ms_iState == (int)AppMain.ST_GAME_BOSSFIGHT) { ms_iEnemy[i,6] = 1; }
 							}
 							
 							if (ms_iEnemy[i,5] == 1)
@@ -594,8 +593,8 @@ namespace WingWarriors
 							{
 								ms_iEnemy[i,9] = 127;
 
-								if (AppMain.ms_iState == (int)AppMain.STATE.MAIN_LOGO) ms_iEnemy[i,4] = 0; // reset position
-								if (AppMain.ms_iState == (int)AppMain.STATE.GAME_INTRO)
+								if (AppMain.ms_iState == (int)AppMain.ST_GAME_BOSSINTRO) ms_iEnemy[i,4] = 0; // reset position
+								if (AppMain.ms_iState == (int)AppMain.ST_GAME_BOSSFIGHT)
 								{
 									ms_iEnemy[i,6] = 1;
 									ms_iEnemy[i,9] = 127;
@@ -1096,8 +1095,8 @@ namespace WingWarriors
 							{
 								ms_iEnemy[i,9] = STGCLEAR_TRIANGLESIZE;
 
-								if (AppMain.ms_iState == (int)AppMain.STATE.MAIN_LOGO) ms_iEnemy[i,4] = 0; // reset position
-								if (AppMain.ms_iState == (int)AppMain.STATE.GAME_INTRO) { ms_iEnemy[i,6] = 1; }
+								if (AppMain.ms_iState == (int)AppMain.ST_GAME_BOSSINTRO) ms_iEnemy[i,4] = 0; // reset position
+								if (AppMain.ms_iState == (int)AppMain.ST_GAME_BOSSFIGHT) { ms_iEnemy[i,6] = 1; }
 							}
 							
 							// attack

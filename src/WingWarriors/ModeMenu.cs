@@ -211,7 +211,7 @@ namespace WingWarriors
 		private static Int16 [] ms_iDinamicMenuHelpTxt = null;
 		
 		
-		public static int HELPTXT_BARY_DOWN = (AppMain.ms_iScreenHeight-HELPTXT_BARSIZEY-GfxManager.ICON_SIZE_Y-kitLogoTime0);
+		public static int HELPTXT_BARY_DOWN = (Define.SIZEY-HELPTXT_BARSIZEY-GfxManager.ICON_SIZE_Y-kitLogoTime0);
 		public static short MENU_Y = (Int16)((240+ModeMenu.HELPTXT_BARY_DOWN)>>1);
 
 		
@@ -258,7 +258,7 @@ namespace WingWarriors
 		//------------------------------------------------------------------------------
 		
 
-		private static int [] CHEAT_KEYSEQUENCE = { Gap.GAME_KEY_UP, Gap.GAME_KEY_DOWN, Gap.GAME_KEY_LEFT, Gap.GAME_KEY_RIGHT, Gap.GAME_KEY_UP, Gap.GAME_KEY_DOWN, Gap.GAME_KEY_LEFT, Gap.GAME_KEY_RIGHT, Gap.GAME_KEY_UP, Gap.GAME_KEY_DOWN, Gap.GAME_KEY_LEFT, Gap.GAME_KEY_RIGHT};
+		private static int [] CHEAT_KEYSEQUENCE = { Game.KEYINT_UP, Game.KEYINT_DOWN, Game.KEYINT_LEFT, Game.KEYINT_RIGHT, Game.KEYINT_UP, Game.KEYINT_DOWN, Game.KEYINT_LEFT, Game.KEYINT_RIGHT, Game.KEYINT_UP, Game.KEYINT_DOWN, Game.KEYINT_LEFT, Game.KEYINT_RIGHT};
 		private static int ms_iCheatCorrectPresses = 0;
 		public static bool ms_bCheatMode = false;
 
@@ -408,7 +408,7 @@ namespace WingWarriors
 			
 			switch(AppMain.ms_iState){
 			
-			case AppMain.STATE_KITLOGO:
+			case AppMain.ST_INIT_SPLASH:
 				AppMain.SetFramesPerSecond(kitLogoTime0);
 				
 				GfxManager.LoadGraphics(new int[]{3,0,2});
@@ -439,7 +439,7 @@ namespace WingWarriors
 				break;				
 			
 			
-			case AppMain.STATE_MENU_BG:
+			case AppMain.ST_MENU_LOADING:
 				
 				GfxManager.LoadGraphics(new int[]{3,1,2,5,8,6,7,4,36});
 
@@ -451,18 +451,18 @@ namespace WingWarriors
 				
 				// Coming back from the ending (or any state numbered at or above it) goes straight
 				// to the high-score table instead of the main menu.
-				if(AppMain.ms_iPrevState < AppMain.STATE_ENDING){
-					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+				if(AppMain.ms_iPrevState < AppMain.ST_MENU_ENDING){
+					AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 				}
 				else{
-					AppMain.RequestStateChange(AppMain.STATE_SCORE);
+					AppMain.RequestStateChange(AppMain.ST_MENU_RANKINGS);
 				}
 				
 				break;
 				
-			case AppMain.STATE_MAINMENU:
+			case AppMain.ST_MENU_MAIN:
 				
-				if(AppMain.ms_iPrevState == AppMain.STATE_MENU_BG){
+				if(AppMain.ms_iPrevState == AppMain.ST_MENU_LOADING){
 					Game.ms_bFadingIn = true;
 				}
 				
@@ -473,16 +473,16 @@ namespace WingWarriors
 				Menu.ms_iMarkedOption = ms_iLastMainMenuOption;
 				break;
 			
-			case AppMain.STATE_OPTIONS:
+			case AppMain.ST_MENU_OPTIONS:
 				InitMenu(OPTIONS_TEXTID, OPTIONS_HELPTXT);
 				break;
 				
 			
-			case AppMain.STATE_LANGUAGE:
+			case AppMain.ST_MENU_LANGUAGE:
 				InitMenu(LANGUAGE_TEXTID, LANGUAGE_HELPTXT);
 				break;
 			
-			case AppMain.STATE_HELP:
+			case AppMain.ST_MENU_HELP:
 				
 				ms_iHelpNumPages = HELP_TEXTID.Length;
 				ms_iHelpPage = 0;
@@ -496,7 +496,7 @@ namespace WingWarriors
 				ms_iHelpPageY = ABOUT_CENTERY-(g*HELP_SPACINGY>>1);
 				break;
 			
-			case AppMain.STATE_ABOUT:
+			case AppMain.ST_MENU_ABOUT:
 				ms_iCheatCorrectPresses = 0;
 				ms_iAboutPage = 0;
 				// About pages are centred by entry count, not by wrapped line count, so each text
@@ -514,7 +514,7 @@ namespace WingWarriors
 				break;
 				
 			
-			case AppMain.STATE_SELECTCHARA:
+			case AppMain.ST_MENU_SELECTCHARA:
 				
 				Game.ms_bFadingIn = true;
 				
@@ -525,20 +525,20 @@ namespace WingWarriors
 				for(i=0;i!=ms_iSelectInfoBarX.Length;i++){
 					// Info bars start off-screen to the right, each one screen width further out
 					// (w, 2w, 3w), so they slide in one after another.
-					ms_iSelectInfoBarX[i] = AppMain.ms_iScreenWidth+(i*AppMain.ms_iScreenWidth);
+					ms_iSelectInfoBarX[i] = Define.SIZEX+(i*Define.SIZEX);
 				}
 				
 				break;
 			
-			case AppMain.STATE_PRACTICELVL:
+			case AppMain.ST_MENU_PRACTICE:
 				
 				// This menu has no help text and passes null. InitMenu's PRACTICELVL branch never
 				// reads the help array.
 				InitMenu(PRACTICE_NO_YES_TEXTID, null);
 				break;			
 				
-			case AppMain.STATE_GAMEPLAYSELECT:
-				if(AppMain.ms_iPrevState == AppMain.STATE_SELECTCHARA){
+			case AppMain.ST_MENU_PLAYMENU:
+				if(AppMain.ms_iPrevState == AppMain.ST_MENU_SELECTCHARA){
 					Game.ms_bFadingIn = true;
 				}
 				
@@ -546,17 +546,17 @@ namespace WingWarriors
 				
 				// Returning from a sub-screen puts the cursor back on the play-menu entry used
 				// last. Entering from the main menu leaves the cursor where InitMenu placed it.
-				if(AppMain.ms_iPrevState != AppMain.STATE_MAINMENU){
+				if(AppMain.ms_iPrevState != AppMain.ST_MENU_MAIN){
 					Menu.ms_iMarkedOption = ms_iLastMainMenuOption;
 				}
 				break;
 			
-			case AppMain.STATE_SCORE:
+			case AppMain.ST_MENU_RANKINGS:
 			
 				ms_iScoresTable = 0;
-				ms_iScoreExtraX = AppMain.ms_iScreenWidth;
+				ms_iScoreExtraX = Define.SIZEX;
 				
-				if(AppMain.ms_iPrevState == AppMain.STATE_MENU_BG){
+				if(AppMain.ms_iPrevState == AppMain.ST_MENU_LOADING){
 					Game.ms_bFadingIn = true;
 				}
 
@@ -567,7 +567,7 @@ namespace WingWarriors
 				}
 				
 				break;		
-			case AppMain.STATE_ENDING:
+			case AppMain.ST_MENU_ENDING:
 				
 				ms_iEndingIndex = 0;
 				ms_iEndingFrame = 0;
@@ -595,7 +595,7 @@ namespace WingWarriors
 			
 			switch(AppMain.ms_iState){
 
-			case AppMain.STATE_MAINMENU:
+			case AppMain.ST_MENU_MAIN:
 				
 				ms_iDinamicMenuTxt = new Int16 [_iTextID.Length][];
 				ms_iDinamicMenuNewSt = new Int16 [MAINMENU_NEXTST.Length];
@@ -636,7 +636,7 @@ namespace WingWarriors
 				break;			
 			
 			
-			case AppMain.STATE_OPTIONS:
+			case AppMain.ST_MENU_OPTIONS:
 				
 				ms_iDinamicMenuTxt = new Int16 [_iTextID.Length][];
 				ms_iDinamicMenuNewSt = new Int16 [OPTIONS_NEXTST.Length];
@@ -673,7 +673,7 @@ namespace WingWarriors
 				
 				break;			
 			
-			case AppMain.STATE_LANGUAGE:
+			case AppMain.ST_MENU_LANGUAGE:
 				ms_iDinamicMenuTxt = new Int16 [_iTextID.Length][];
 				ms_iDinamicMenuHelpTxt = new Int16 [_iHelpTxtID.Length];
 				
@@ -689,7 +689,7 @@ namespace WingWarriors
 				Menu.ms_iMarkedOption = (short)TxtManager.ms_iLanguage;
 				break;					
 			
-			case AppMain.STATE_GAMEPLAYSELECT:
+			case AppMain.ST_MENU_PLAYMENU:
 				
 				ms_iDinamicMenuTxt = new Int16 [_iTextID.Length][];
 				ms_iDinamicMenuNewSt = new Int16 [PLAYMENU_NEXTST.Length];
@@ -732,7 +732,7 @@ namespace WingWarriors
 				Menu.ms_bAllowFireChange = true;
 				break;
 				
-			case AppMain.STATE_PRACTICELVL:
+			case AppMain.ST_MENU_PRACTICE:
 				
 				// Sized for three stages. Every entry leads to pilot selection, and the chosen row
 				// becomes the stage number.
@@ -741,7 +741,7 @@ namespace WingWarriors
 				
 				for(int k = 0;k<i;k++){
 					ms_iDinamicMenuTxt[k] = _iTextID[k];
-					ms_iDinamicMenuNewSt[k] = AppMain.STATE_SELECTCHARA;
+					ms_iDinamicMenuNewSt[k] = AppMain.ST_MENU_SELECTCHARA;
 				}
 	
 				Menu.InitTextMenu(TxtManager.ms_vText, ms_iDinamicMenuTxt, MENU_TITLE[AppMain.ms_iState], ModeMenu.MENU_X, ModeMenu.MENU_Y, 0, i, 6, 1, 1, MENU_Y_HEIGHT);
@@ -805,20 +805,20 @@ namespace WingWarriors
 		
 			switch(AppMain.ms_iState){
 	
-			case AppMain.STATE_KITLOGO:
+			case AppMain.ST_INIT_SPLASH:
 				
 				// The logo ends after kitLogoTime4 (160) frames or on a skip key. Text sections
 				// for the chosen language are loaded here, before any menu needs them.
-				if(AppMain.ms_iStateFrames >= kitLogoTime4 || Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameScreenSoftkey(Gap.GAME_LSK)){
+				if(AppMain.ms_iStateFrames >= kitLogoTime4 || Game.GameKeyPressed(Game.BUTTON_START) || Game.GameScreenSoftkey(Game.TOUCH_L_SOFTK)){
 					RmsManager.RmsSaveData("WWSYSDAT");
 					TxtManager.LanguageSectionLoad(TxtManager.ms_zLanguageTextFile[TxtManager.ms_iLanguage], IndexTexts.TEXT,  TxtManager.ms_vText);
 					TxtManager.LanguageSectionLoad(TxtManager.ms_zLanguageTextFile[TxtManager.ms_iLanguage], IndexTexts.TEXT_ABOUT_HELP,  TxtManager.ms_vTextAboutHelp);
-					AppMain.RequestStateChange(AppMain.STATE_MENU_BG);
+					AppMain.RequestStateChange(AppMain.ST_MENU_LOADING);
 				}
 				
 				break;
 			
-			case AppMain.STATE_MAINMENU:
+			case AppMain.ST_MENU_MAIN:
 			
 				if(!Game.ms_bFadingOut){
 					Menu.Run();
@@ -828,7 +828,7 @@ namespace WingWarriors
 						
 						// Leaving for pilot selection fades out first. The state change is then
 						// made once the fade has finished, in the else branch below.
-						if(ms_iDinamicMenuNewSt[Menu.ms_iMarkedOption] == AppMain.STATE_SELECTCHARA)
+						if(ms_iDinamicMenuNewSt[Menu.ms_iMarkedOption] == AppMain.ST_MENU_SELECTCHARA)
 						{
 							Game.ms_bFadingOut = true;
 							Game.ms_iFadeFrames = 0;
@@ -844,13 +844,13 @@ namespace WingWarriors
 				}
 				break;
 			
-			case AppMain.STATE_GAMEPLAYSELECT:
+			case AppMain.ST_MENU_PLAYMENU:
 			
 			
-				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+				if(Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
 					ms_iLastMainMenuOption = 0;
-					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+					AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 				}
 				else{
 					Menu.Run();
@@ -871,25 +871,25 @@ namespace WingWarriors
 				}
 				break;
 				
-			case AppMain.STATE_OPTIONS:
+			case AppMain.ST_MENU_OPTIONS:
 			
-				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+				if(Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
 					ms_iLastMainMenuOption = 0;
-					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+					AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 				}
 				else{
 					Menu.Run();
 					
 					
-					if(AppMain.ms_iState == AppMain.STATE_GAMEPLAYSELECT)
+					if(AppMain.ms_iState == AppMain.ST_MENU_PLAYMENU)
 						ms_iLastMainMenuOption = Menu.ms_iMarkedOption;
 					else
 					{
 						if(Menu.ms_bSelected){
 							if(ms_iDinamicMenuNewSt[Menu.ms_iMarkedOption] != -1){
 								AppMain.RequestStateChange(ms_iDinamicMenuNewSt[Menu.ms_iMarkedOption]);
-								if(AppMain.ms_iState == AppMain.STATE_GAMEPLAYSELECT)
+								if(AppMain.ms_iState == AppMain.ST_MENU_PLAYMENU)
 									ms_iGameMode = Menu.ms_iMarkedOption;
 							}
 						}
@@ -921,10 +921,10 @@ namespace WingWarriors
 				break;
 				
 			
-			case AppMain.STATE_LANGUAGE:
-				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+			case AppMain.ST_MENU_LANGUAGE:
+				if(Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
-					AppMain.RequestStateChange(AppMain.STATE_OPTIONS);
+					AppMain.RequestStateChange(AppMain.ST_MENU_OPTIONS);
 				}
 				else{
 					Menu.Run();
@@ -938,23 +938,23 @@ namespace WingWarriors
 						TxtManager.LanguageSectionLoad(zLanguage, IndexTexts.TEXT,  TxtManager.ms_vText);
 						TxtManager.LanguageSectionLoad(zLanguage, IndexTexts.TEXT_ABOUT_HELP,  TxtManager.ms_vTextAboutHelp);
 						RmsManager.RmsSaveData("WWSYSDAT");
-						AppMain.RequestStateChange(AppMain.STATE_OPTIONS);
+						AppMain.RequestStateChange(AppMain.ST_MENU_OPTIONS);
 					}
 				}
 				break;					
 						
 			
-			case AppMain.STATE_HELP:
+			case AppMain.ST_MENU_HELP:
 				
 				if(ms_iHelpInitMoveFrames > 0){
 					ms_iHelpInitMoveFrames--;
 				}
 				
-				if(Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+				if(Game.GameKeyPressed(Game.BUTTON_START) || Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
-					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+					AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 				}
-				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Gap.GAME_KEY_LEFT) || Game.ms_iScreenTouched_X - Game.ms_iScreenOrigin_X > ENDING_INIT_SIZEX ){
+				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Game.KEYINT_LEFT) || Game.ms_iScreenTouched_X - Game.ms_iScreenOrigin_X > ENDING_INIT_SIZEX ){
 					Game.ResetTouch();
 					if(ms_iHelpPage > 0){
 						ms_iHelpPage--;
@@ -968,7 +968,7 @@ namespace WingWarriors
 						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
 					}
 				}
-				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) || Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > ENDING_INIT_SIZEX ){
+				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Game.KEYINT_RIGHT) || Game.GameKeyPressed(Game.BUTTON_SQUARE) || Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > ENDING_INIT_SIZEX ){
 					Game.ResetTouch();
 					if(ms_iHelpPage < ms_iHelpNumPages-1){
 						ms_iHelpPage++;
@@ -985,7 +985,7 @@ namespace WingWarriors
 						if(Game.ms_iScreenTouched_Map==0)
 						{
 							SndManager.PlayFX(IndexSounds.MENU_BACK);
-							AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+							AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 						}
 					}
 				}
@@ -993,7 +993,7 @@ namespace WingWarriors
 				break;
 			
 			
-			case AppMain.STATE_ABOUT:
+			case AppMain.ST_MENU_ABOUT:
 				
 				// Each matching key or touch zone advances the unlock sequence. A non-matching
 				// input does not reset the count; it only logs it. Once all 12 steps are done the
@@ -1001,27 +1001,27 @@ namespace WingWarriors
 				// checking stops there.
 				if(!ms_bCheatMode){
 					if((
-						Game.GameKeyPressed(Gap.GAME_KEY_UP) || 
-						Game.GameScreenTouched(ENDING_INIT_SIZEX,0,AppMain.ms_iScreenWidth-ENDING_INIT_SIZEX,ABOUTBOX_Y,true,false)) && 
-						CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Gap.GAME_KEY_UP){
+						Game.GameKeyPressed(Game.KEYINT_UP) || 
+						Game.GameScreenTouched(ENDING_INIT_SIZEX,0,Define.SIZEX-ENDING_INIT_SIZEX,ABOUTBOX_Y,true,false)) && 
+						CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Game.KEYINT_UP){
 						ms_iCheatCorrectPresses++;
 					}
 					else if((
-							Game.GameKeyPressed(Gap.GAME_KEY_DOWN) ||
-							Game.GameScreenTouched(ENDING_INIT_SIZEX,ABOUT_CENTERY+ABOUTBOX_Y,AppMain.ms_iScreenWidth-ENDING_INIT_SIZEX,AppMain.ms_iScreenHeight,true,false)) && 
-							CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Gap.GAME_KEY_DOWN){
+							Game.GameKeyPressed(Game.KEYINT_DOWN) ||
+							Game.GameScreenTouched(ENDING_INIT_SIZEX,ABOUT_CENTERY+ABOUTBOX_Y,Define.SIZEX-ENDING_INIT_SIZEX,Define.SIZEY,true,false)) && 
+							CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Game.KEYINT_DOWN){
 						ms_iCheatCorrectPresses++;
 					}
 					else if((
-							Game.GameKeyPressed(Gap.GAME_KEY_LEFT) ||
+							Game.GameKeyPressed(Game.KEYINT_LEFT) ||
 							Game.GameScreenTouched(0, ABOUTBOX_Y, ENDING_INIT_SIZEX, ABOUT_CENTERY+ABOUTBOX_Y,true,false)) && 
-							CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Gap.GAME_KEY_LEFT){
+							CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Game.KEYINT_LEFT){
 						ms_iCheatCorrectPresses++;
 					}
 					else if((
-							Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) ||
-							Game.GameScreenTouched(AppMain.ms_iScreenWidth-ENDING_INIT_SIZEX,ABOUTBOX_Y,AppMain.ms_iScreenWidth,ABOUT_CENTERY+ABOUTBOX_Y,true,false)) && 
-							CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Gap.GAME_KEY_RIGHT){
+							Game.GameKeyPressed(Game.KEYINT_RIGHT) ||
+							Game.GameScreenTouched(Define.SIZEX-ENDING_INIT_SIZEX,ABOUTBOX_Y,Define.SIZEX,ABOUT_CENTERY+ABOUTBOX_Y,true,false)) && 
+							CHEAT_KEYSEQUENCE[ms_iCheatCorrectPresses] == Game.KEYINT_RIGHT){
 						ms_iCheatCorrectPresses++;
 					}
 					else{
@@ -1037,11 +1037,11 @@ namespace WingWarriors
 					ms_iAboutInitMoveFrames--;
 				}
 				
-				if(Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+				if(Game.GameKeyPressed(Game.BUTTON_START) || Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
-					AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+					AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 				}
-				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Gap.GAME_KEY_LEFT) || Game.ms_iScreenTouched_X - Game.ms_iScreenOrigin_X > ENDING_INIT_SIZEX ){
+				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Game.KEYINT_LEFT) || Game.ms_iScreenTouched_X - Game.ms_iScreenOrigin_X > ENDING_INIT_SIZEX ){
 					Game.ResetTouch();
 					if(ms_iAboutPage > 0){
 						ms_iAboutPage--;
@@ -1051,7 +1051,7 @@ namespace WingWarriors
 						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
 					}
 				}
-				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) || Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.GameScreenSoftkey(Gap.GAME_LSK) || Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > ENDING_INIT_SIZEX ){
+				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Game.KEYINT_RIGHT) || Game.GameKeyPressed(Game.BUTTON_SQUARE) || Game.GameScreenSoftkey(Game.TOUCH_L_SOFTK) || Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > ENDING_INIT_SIZEX ){
 					Game.ResetTouch();
 					if(ms_iAboutPage+1 < ABOUT_PAGES){
 						ms_iAboutPage++;
@@ -1064,14 +1064,14 @@ namespace WingWarriors
 						if(Game.ms_iScreenTouched_Map==0)
 						{
 							SndManager.PlayFX(IndexSounds.MENU_BACK);
-							AppMain.RequestStateChange(AppMain.STATE_MAINMENU);
+							AppMain.RequestStateChange(AppMain.ST_MENU_MAIN);
 						}
 					}
 				}
 				break;
 				
 			
-			case AppMain.STATE_SELECTCHARA:
+			case AppMain.ST_MENU_SELECTCHARA:
 				
 				ms_iSelectFrame++;
 				
@@ -1098,16 +1098,16 @@ namespace WingWarriors
 				bool bRight = false;
 				
 				int iChangeDirY = CHARA_FACESIZE2+(CHARA_FACEMARGIN<<1);
-				if(Game.GameScreenTouched(0, (CHARA_FACEMARGIN<<1)+CHARA_FACESIZE,AppMain.ms_iScreenWidth,AppMain.ms_iScreenHeight-(CHARA_FACEMARGIN<<1)-CHARA_FACESIZE-GfxManager.ICON_SIZE_Y, false, true))
+				if(Game.GameScreenTouched(0, (CHARA_FACEMARGIN<<1)+CHARA_FACESIZE,Define.SIZEX,Define.SIZEY-(CHARA_FACEMARGIN<<1)-CHARA_FACESIZE-GfxManager.ICON_SIZE_Y, false, true))
 				{					
 					// A horizontal drag of more than half the screen width inside the middle band
 					// changes the pilot. The touch is reset so that one drag gives one step.
-					if(Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X < -AppMain.ms_iScreenWidth/2)
+					if(Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X < -Define.SIZEX/2)
 					{
 						bRight = true;
 						Game.ResetTouch();
 					}
-					if(Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > AppMain.ms_iScreenWidth/2 )
+					if(Game.ms_iScreenOrigin_X - Game.ms_iScreenTouched_X > Define.SIZEX/2 )
 					{
 						bLeft = true;
 						Game.ResetTouch();
@@ -1118,7 +1118,7 @@ namespace WingWarriors
 				// Input is ignored while fading in and after a choice has been made.
 				if(!Game.ms_bFadingIn && ms_iSelectState == SELECTST_SELECTING){
 					
-					if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+					if(Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 						SndManager.PlayFX(IndexSounds.MENU_BACK);
 						Game.ms_bFadingOut = true;
 						Game.ms_iFadeFrames = 0;
@@ -1126,14 +1126,14 @@ namespace WingWarriors
 						ms_iSelectState = SELECTST_BACK;
 						ms_iSelectFrame = 0;
 					}
-					else if( Game.GameKeyPressed(Gap.GAME_KEY_PAUSE) || Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.GameScreenSoftkey(Gap.GAME_LSK)){
+					else if( Game.GameKeyPressed(Game.BUTTON_START) || Game.GameKeyPressed(Game.BUTTON_SQUARE) || Game.GameScreenSoftkey(Game.TOUCH_L_SOFTK)){
 						SndManager.PlayFX(IndexSounds.MENU_BACK);
 						ms_iSelectState = SELECTST_SELECTED;
 						ms_iSelectFrame = 0;
 					}
 						
 						
-					else if(Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) ||  ms_iAnalogRight == 1 || bRight)
+					else if(Game.GameKeyPressed(Game.KEYINT_RIGHT) ||  ms_iAnalogRight == 1 || bRight)
 					{
 						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
 						// Wraps the pilot index. Adding NUM_CHARAS before the modulo keeps the -1
@@ -1141,7 +1141,7 @@ namespace WingWarriors
 						ms_iCharIndex = (ms_iCharIndex+NUM_CHARAS+1)%NUM_CHARAS;
 						ms_iSelectFrame = 0;
 					}
-					else if(Game.GameKeyPressed(Gap.GAME_KEY_LEFT) ||  ms_iAnalogLeft == 1 || bLeft)
+					else if(Game.GameKeyPressed(Game.KEYINT_LEFT) ||  ms_iAnalogLeft == 1 || bLeft)
 					{
 						SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
 						ms_iCharIndex = (ms_iCharIndex+NUM_CHARAS-1)%NUM_CHARAS;
@@ -1152,7 +1152,7 @@ namespace WingWarriors
 						// The x centre of face i. Faces are placed right to left from the screen
 						// edge with a stride of face size plus margin. Draw uses the same formula,
 						// so the touch hit areas match the drawn faces.
-						k = AppMain.ms_iScreenWidth+(CHARA_FACESIZE2)-CHARA_FACEMARGIN-((CHARA_FACESIZE+CHARA_FACEMARGIN)*(NUM_CHARAS-i));
+						k = Define.SIZEX+(CHARA_FACESIZE2)-CHARA_FACEMARGIN-((CHARA_FACESIZE+CHARA_FACEMARGIN)*(NUM_CHARAS-i));
 						if(Game.GameScreenTouched(k-(CHARA_FACESIZE2),iChangeDirY-(CHARA_FACESIZE2),k+(CHARA_FACESIZE2),iChangeDirY+(CHARA_FACESIZE2), true, true))
 						{
 							
@@ -1170,7 +1170,7 @@ namespace WingWarriors
 				
 				if(ms_iSelectState == SELECTST_BACK){
 					if(Game.ms_bFadingOutFinished){
-						AppMain.RequestStateChange(AppMain.STATE_GAMEPLAYSELECT);
+						AppMain.RequestStateChange(AppMain.ST_MENU_PLAYMENU);
 					}
 				}
 				if(ms_iSelectState == SELECTST_SELECTED){
@@ -1189,10 +1189,10 @@ namespace WingWarriors
 				}
 				break;
 			
-			case AppMain.STATE_PRACTICELVL:
+			case AppMain.ST_MENU_PRACTICE:
 				
-				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
-					AppMain.RequestStateChange(AppMain.STATE_GAMEPLAYSELECT);
+				if(Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
+					AppMain.RequestStateChange(AppMain.ST_MENU_PLAYMENU);
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
 				}
 				else{
@@ -1213,28 +1213,28 @@ namespace WingWarriors
 				}
 				break;				
 			
-			case AppMain.STATE_SCORE:
+			case AppMain.ST_MENU_RANKINGS:
 				
 				ms_iSelectFrame++;
 				
-				if(Game.GameKeyPressed(Gap.GAME_KEY_CROSS) || Game.GameScreenSoftkey(Gap.GAME_RSK)){
+				if(Game.GameKeyPressed(Game.BUTTON_CROSS) || Game.GameScreenSoftkey(Game.TOUCH_R_SOFTK)){
 					ModeGame.ms_bNewRecord = false;
-					AppMain.RequestStateChange(AppMain.STATE_GAMEPLAYSELECT);
+					AppMain.RequestStateChange(AppMain.ST_MENU_PLAYMENU);
 					SndManager.PlayFX(IndexSounds.MENU_BACK);
 				}
-				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Gap.GAME_KEY_RIGHT) || Game.GameScreenTouched(AppMain.ms_iScreenWidth/2,0,AppMain.ms_iScreenWidth,AppMain.ms_iScreenHeight/4, true, false)){
+				else if(ms_iAnalogRight == 1 || Game.GameKeyPressed(Game.KEYINT_RIGHT) || Game.GameScreenTouched(Define.SIZEX/2,0,Define.SIZEX,Define.SIZEY/4, true, false)){
 					SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
 					// Cycles through the 5 tables with wraparound, and slides the new table in
 					// from the right.
 					ms_iScoresTable = (ms_iScoresTable+NUM_SCORETABLES+1)%NUM_SCORETABLES;
-					ms_iScoreExtraX = AppMain.ms_iScreenWidth;
+					ms_iScoreExtraX = Define.SIZEX;
 					ms_iSelectFrame = 0;
 				
 				}
-				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Gap.GAME_KEY_LEFT) || Game.GameScreenTouched(0,0,AppMain.ms_iScreenWidth/2,AppMain.ms_iScreenHeight/4, true, false)){
+				else if(ms_iAnalogLeft == 1 || Game.GameKeyPressed(Game.KEYINT_LEFT) || Game.GameScreenTouched(0,0,Define.SIZEX/2,Define.SIZEY/4, true, false)){
 					SndManager.PlayFX(IndexSounds.MENU_CHANGE_OPTION);
 					ms_iScoresTable = (ms_iScoresTable+NUM_SCORETABLES-1)%NUM_SCORETABLES;
-					ms_iScoreExtraX = AppMain.ms_iScreenWidth;
+					ms_iScoreExtraX = Define.SIZEX;
 					ms_iSelectFrame = 0;
 				}
 				
@@ -1246,18 +1246,18 @@ namespace WingWarriors
 				
 				break;
 			
-			case AppMain.STATE_ENDING:
+			case AppMain.ST_MENU_ENDING:
 				
 				ms_iEndingFrame++;
 				
 				if(ms_iEndingState == 0){
-					if(Game.GameKeyPressed(Gap.GAME_KEY_PAUSE))
+					if(Game.GameKeyPressed(Game.BUTTON_START))
 					{
 						ms_iEndingFrame=0;
 						ms_iEndingIndex = 0;
 						ms_iEndingState = 1;
 					}
-					else if(Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.GameScreenSoftkey(Gap.GAME_LSK)){
+					else if(Game.GameKeyPressed(Game.BUTTON_SQUARE) || Game.GameScreenSoftkey(Game.TOUCH_L_SOFTK)){
 						// The first press finishes the typewriter reveal. The next press moves to
 						// the next page, and after the last page it switches to the credits in
 						// state 1.
@@ -1286,11 +1286,11 @@ namespace WingWarriors
 						ms_iEndingX += System.Math.Min(ENDING_INIT_SIZEX,(System.Math.Abs(ms_iEndingX)/8)+1);
 					}
 					
-					if(Game.GameKeyPressed(Gap.GAME_KEY_PAUSE))
+					if(Game.GameKeyPressed(Game.BUTTON_START))
 					{
-						AppMain.RequestStateChange(AppMain.STATE_MENU_BG);
+						AppMain.RequestStateChange(AppMain.ST_MENU_LOADING);
 					}
-					else if(Game.GameKeyPressed(Gap.GAME_KEY_SQUARE) || Game.GameScreenSoftkey(Gap.GAME_LSK)){
+					else if(Game.GameKeyPressed(Game.BUTTON_SQUARE) || Game.GameScreenSoftkey(Game.TOUCH_L_SOFTK)){
 						// Credit pages reuse the About pages. Going past the last one returns to
 						// the menu background state.
 						if(ms_iAboutPage+1 < ABOUT_PAGES){
@@ -1299,7 +1299,7 @@ namespace WingWarriors
 							ms_iEndingX = -ENDING_INIT_SIZEX;
 						}
 						else{
-							AppMain.RequestStateChange(AppMain.STATE_MENU_BG);
+							AppMain.RequestStateChange(AppMain.ST_MENU_LOADING);
 						}
 					}
 				}	
@@ -1373,10 +1373,10 @@ namespace WingWarriors
 
 			if( (_iElements & BG_GRADIENT) != 0){
 				RunInterfaceColor(1);
-				_g.fillShadedRect(0, 0, AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight>>1, (uint)(0xFF000000 | (ms_iDarkRed<<16 |ms_iDarkGreen <<8 | ms_iDarkBlue)), (uint)(0xFF000000 | ms_iLightRed<<16 |ms_iLightGreen <<8 | ms_iLightBlue));
-				_g.fillShadedRect(0, AppMain.ms_iScreenHeight>>1, AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight>>1, (uint)(0xFF000000 | ms_iLightRed <<16 | ms_iLightGreen <<8 | ms_iLightBlue), (uint)(0xFF000000 | ((ms_iDarkRed)<<16 | (ms_iDarkGreen)<<8 | (ms_iDarkBlue))));
+				_g.fillShadedRect(0, 0, Define.SIZEX, Define.SIZEY>>1, (uint)(0xFF000000 | (ms_iDarkRed<<16 |ms_iDarkGreen <<8 | ms_iDarkBlue)), (uint)(0xFF000000 | ms_iLightRed<<16 |ms_iLightGreen <<8 | ms_iLightBlue));
+				_g.fillShadedRect(0, Define.SIZEY>>1, Define.SIZEX, Define.SIZEY>>1, (uint)(0xFF000000 | ms_iLightRed <<16 | ms_iLightGreen <<8 | ms_iLightBlue), (uint)(0xFF000000 | ((ms_iDarkRed)<<16 | (ms_iDarkGreen)<<8 | (ms_iDarkBlue))));
 				GfxManager.fillStar(_g, 68,  68, 68, 34, 320/64, AppMain.ms_iFrame<<1, (uint)(0xFF000000 | ms_iLightRed <<16 | ms_iLightGreen <<8 | ms_iLightBlue));
-				GfxManager.fillStar(_g, (AppMain.ms_iScreenWidth-68),  (AppMain.ms_iScreenHeight-68), 68, 34, 320/64, (512-(AppMain.ms_iFrame%512))<<1, (uint)(0xFF000000 | ms_iDarkRed <<16 | ms_iDarkGreen <<8 | ms_iDarkBlue));
+				GfxManager.fillStar(_g, (Define.SIZEX-68),  (Define.SIZEY-68), 68, 34, 320/64, (512-(AppMain.ms_iFrame%512))<<1, (uint)(0xFF000000 | ms_iDarkRed <<16 | ms_iDarkGreen <<8 | ms_iDarkBlue));
 			}
 			
 			if( (_iElements & BG_BGGRAPHIC) != 0)	{
@@ -1406,12 +1406,12 @@ namespace WingWarriors
 					
 				
 				_g.setImageColor(GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor1),GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor2));
-				_g.drawImage(GfxManager.ms_vImages[IndexSprites.BACKGROUND], AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight, 40);
+				_g.drawImage(GfxManager.ms_vImages[IndexSprites.BACKGROUND], Define.SIZEX, Define.SIZEY, 40);
 				_g.setColor(255,255,255);
 			}
 			
 			// Same blend as the background graphic, but it draws the per-pilot ending image, slot
-			// 25+ms_iCharIndex. That image is loaded in InitMenuState for STATE_ENDING.
+			// 25+ms_iCharIndex. That image is loaded in InitMenuState for ST_MENU_ENDING.
 			if( (_iElements & BG_ENDING) != 0)	{
 				uint _iPos = (uint)(AppMain.ms_iFrame%512);
 				uint _iPos2 = (uint)((AppMain.ms_iFrame+255)%512);
@@ -1434,7 +1434,7 @@ namespace WingWarriors
 					
 				
 				_g.setImageColor(GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor1),GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor2));
-				_g.drawImage(GfxManager.ms_vImages[25+ms_iCharIndex], AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight, 40);
+				_g.drawImage(GfxManager.ms_vImages[25+ms_iCharIndex], Define.SIZEX, Define.SIZEY, 40);
 				_g.setColor(255,255,255);
 			}
 			
@@ -1468,10 +1468,10 @@ namespace WingWarriors
 				_g.setColor(0xFF000000);
 				// The dark band behind the title uses half of the title's alpha.
 				_g.setAlpha(al>>1);
-				_g.fillRect(0, x, AppMain.ms_iScreenWidth, ABOUTBOX_Y);
+				_g.fillRect(0, x, Define.SIZEX, ABOUTBOX_Y);
 				_g.setImageColor(0xFFFFFFFF);	
 				_g.setAlpha(al);
-				_g.drawImage(GfxManager.ms_vImages[IndexSprites.TITLE], AppMain.ms_iScreenWidth-GfxManager.ms_iGfxData[IndexSprites.TITLE,0]>>1, x + kitLogoTime2 - (GfxManager.ms_iGfxData[IndexSprites.TITLE,1]>>1), 0);
+				_g.drawImage(GfxManager.ms_vImages[IndexSprites.TITLE], Define.SIZEX-GfxManager.ms_iGfxData[IndexSprites.TITLE,0]>>1, x + kitLogoTime2 - (GfxManager.ms_iGfxData[IndexSprites.TITLE,1]>>1), 0);
 				_g.setAlpha(255);				
 			}
 			else{
@@ -1493,10 +1493,10 @@ namespace WingWarriors
 						if(GfxManager.ms_vImages[IndexSprites.TITLE] != null){
 							_g.setColor(0xFF000000);
 							_g.setAlpha(al>>1);
-							_g.fillRect(0, x, AppMain.ms_iScreenWidth, ABOUTBOX_Y);
+							_g.fillRect(0, x, Define.SIZEX, ABOUTBOX_Y);
 							_g.setColor(0xFFFFFFFF);
 							_g.setAlpha(al);
-							_g.drawImage(GfxManager.ms_vImages[IndexSprites.TITLE], AppMain.ms_iScreenWidth-GfxManager.ms_iGfxData[IndexSprites.TITLE,0]>>1, x + kitLogoTime2 - (GfxManager.ms_iGfxData[IndexSprites.TITLE,1]>>1), 0);
+							_g.drawImage(GfxManager.ms_vImages[IndexSprites.TITLE], Define.SIZEX-GfxManager.ms_iGfxData[IndexSprites.TITLE,0]>>1, x + kitLogoTime2 - (GfxManager.ms_iGfxData[IndexSprites.TITLE,1]>>1), 0);
 							_g.setAlpha(255);
 						}
 					}
@@ -1516,14 +1516,14 @@ namespace WingWarriors
 			
 			switch(AppMain.ms_iState){
 			
-			case AppMain.STATE_KITLOGO:
+			case AppMain.ST_INIT_SPLASH:
 				
 				_iInc = GfxManager.SPRITE_DATA[IndexSprites.LOGOS][5]>>1;
 				_iInc2 = GfxManager.SPRITE_DATA[IndexSprites.LOGOS][6]>>1;
 				
 								
-				_g.fillShadedRect(0, 0, AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight>>1, 0xFF666666, 0xFFFFFFFF);
-				_g.fillShadedRect(0, AppMain.ms_iScreenHeight>>1, AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight>>1, 0xFFFFFFFF, 0xFF666666);
+				_g.fillShadedRect(0, 0, Define.SIZEX, Define.SIZEY>>1, 0xFF666666, 0xFFFFFFFF);
+				_g.fillShadedRect(0, Define.SIZEY>>1, Define.SIZEX, Define.SIZEY>>1, 0xFFFFFFFF, 0xFF666666);
 				
 				
 				_iAlpha = 255;
@@ -1543,11 +1543,11 @@ namespace WingWarriors
 				if(k > kitLogoTime0 && k < kitLogoTime3){
 					// The alpha goes into the top byte of a white tint.
 					uint color = (uint)(_iAlpha<<24 | 0xFFFFFF);
-					GfxManager.DrawSprite(_g, IndexSprites.LOGOS, AppMain.ms_iScreenWidth>>1, AppMain.ms_iScreenHeight>>1, 0, 0, color);
+					GfxManager.DrawSprite(_g, IndexSprites.LOGOS, Define.SIZEX>>1, Define.SIZEY>>1, 0, 0, color);
 				}
 				
 				break;
-			case AppMain.STATE_ABOUT:
+			case AppMain.ST_MENU_ABOUT:
 				
 				int _iAboutDir = 255;
 				int _bgExtra = 0;
@@ -1602,7 +1602,7 @@ namespace WingWarriors
 				}
 				break;
 			
-			case AppMain.STATE_HELP:
+			case AppMain.ST_MENU_HELP:
 				
 				int _bgDir = 255;
 				int _bgExtra2 = 0;
@@ -1643,10 +1643,10 @@ namespace WingWarriors
 				GfxManager.DrawNavigationIcons(_g, GfxManager.ICON_NONE, GfxManager.ICON_CROSS, 255);	
 				break;
 				
-			case AppMain.STATE_MAINMENU:
-			case AppMain.STATE_OPTIONS:
-			case AppMain.STATE_LANGUAGE:
-			case AppMain.STATE_GAMEPLAYSELECT:
+			case AppMain.ST_MENU_MAIN:
+			case AppMain.ST_MENU_OPTIONS:
+			case AppMain.ST_MENU_LANGUAGE:
+			case AppMain.ST_MENU_PLAYMENU:
 				
 				ModeMenu.DrawMenuBackground(_g, BG_BGGRAPHIC | BG_GRADIENT | BG_TITLEFRAME);
 				
@@ -1654,7 +1654,7 @@ namespace WingWarriors
 		
 				
 				_g.setColor(0xAA000000);
-				_g.fillRect(0, HELPTXT_BARY_DOWN, AppMain.ms_iScreenWidth, HELPTXT_BARSIZEY);
+				_g.fillRect(0, HELPTXT_BARY_DOWN, Define.SIZEX, HELPTXT_BARSIZEY);
 		  		
 				_g.setAlpha(255);
 
@@ -1664,7 +1664,7 @@ namespace WingWarriors
 				// measuring.
 				int textWidth = (int)(FntManager.StringWidth(TxtManager.ms_zLanguage.Equals(TxtManager.LANG_JP)?IndexFonts.INDEX_MENU_LS:IndexFonts.INDEX_MENU, TxtManager.ms_vText[ms_iDinamicMenuHelpTxt[Menu.ms_iMarkedOption]]))+48;
 				 
-				int numTexts = (int)(AppMain.ms_iScreenWidth/textWidth)+2;
+				int numTexts = (int)(Define.SIZEX/textWidth)+2;
 				
 				int movement = (-(AppMain.ms_iFrame%textWidth));
 				
@@ -1675,14 +1675,14 @@ namespace WingWarriors
 					movement += textWidth;
 				}
 				
-				if(AppMain.ms_iState == AppMain.STATE_MAINMENU)
+				if(AppMain.ms_iState == AppMain.ST_MENU_MAIN)
 					GfxManager.DrawNavigationIcons(_g, GfxManager.ICON_CIRCLE, GfxManager.ICON_NONE, 255);
 				else
 					GfxManager.DrawNavigationIcons(_g, GfxManager.ICON_CIRCLE, GfxManager.ICON_CROSS, 255);
 				break;
 			
 			
-			case AppMain.STATE_PRACTICELVL:
+			case AppMain.ST_MENU_PRACTICE:
 			
 				ModeMenu.DrawMenuBackground(_g, BG_BGGRAPHIC | BG_GRADIENT | BG_TITLEFRAME);
 				
@@ -1690,7 +1690,7 @@ namespace WingWarriors
 		
 				
 				_g.setColor(200,0,0,0);
-				_g.fillRect(0, HELPTXT_BARY_DOWN, AppMain.ms_iScreenWidth, HELPTXT_BARSIZEY);
+				_g.fillRect(0, HELPTXT_BARY_DOWN, Define.SIZEX, HELPTXT_BARSIZEY);
 		  	
 				// Locked stages show a not-available hint. Unlocked stages show the best score
 				// from table 1+stage, because table 0 is arcade.
@@ -1698,7 +1698,7 @@ namespace WingWarriors
 				
 				textWidth = (int)(FntManager.StringWidth(1, zPlayText));
 				 
-				numTexts = (int)(AppMain.ms_iScreenWidth/textWidth)+2;
+				numTexts = (int)(Define.SIZEX/textWidth)+2;
 				
 				movement = (-(AppMain.ms_iFrame%textWidth));
 				
@@ -1712,7 +1712,7 @@ namespace WingWarriors
   				GfxManager.DrawNavigationIcons(_g, GfxManager.ICON_CIRCLE, GfxManager.ICON_CROSS, 255);
 				break;
 				
-			case AppMain.STATE_SELECTCHARA:
+			case AppMain.ST_MENU_SELECTCHARA:
 				
 				ModeMenu.DrawMenuBackground(_g, BG_GRADIENT);
 				
@@ -1728,7 +1728,7 @@ namespace WingWarriors
 					
 					if(ms_iSelectFrame == 1){
 						for(i=0;i!=ms_iSelectInfoBarX.Length;i++){
-							ms_iSelectInfoBarX[i] = AppMain.ms_iScreenWidth+(i*AppMain.ms_iScreenWidth);
+							ms_iSelectInfoBarX[i] = Define.SIZEX+(i*Define.SIZEX);
 						}
 					}
 					
@@ -1760,17 +1760,17 @@ namespace WingWarriors
 				uint _iSelectColor = (uint)(ms_iSelectAlpha<<24 | 0xFFFFFF);
 				// The shadow copy moves the opposite way and uses half the alpha, with black as
 				// its colour.
-				GfxManager.DrawSprite(_g, 24+ms_iCharIndex, (AppMain.ms_iScreenWidth>>1)+68-ms_iSelectX, AppMain.ms_iScreenHeight-60, 0, 0, (uint)((ms_iSelectAlpha>>1)<<24));
-				GfxManager.DrawSprite(_g, 24+ms_iCharIndex, (AppMain.ms_iScreenWidth>>1)+ms_iSelectX, AppMain.ms_iScreenHeight-120, 0, 0, _iSelectColor);
+				GfxManager.DrawSprite(_g, 24+ms_iCharIndex, (Define.SIZEX>>1)+68-ms_iSelectX, Define.SIZEY-60, 0, 0, (uint)((ms_iSelectAlpha>>1)<<24));
+				GfxManager.DrawSprite(_g, 24+ms_iCharIndex, (Define.SIZEX>>1)+ms_iSelectX, Define.SIZEY-120, 0, 0, _iSelectColor);
 				if(ms_iCharIndex == 0){
-					GfxManager.DrawSprite(_g, 27, (AppMain.ms_iScreenWidth>>1)+ms_iSelectX, AppMain.ms_iScreenHeight-120, 0, 2, _iSelectColor);
+					GfxManager.DrawSprite(_g, 27, (Define.SIZEX>>1)+ms_iSelectX, Define.SIZEY-120, 0, 2, _iSelectColor);
 				}
 				if(ms_iSelectState == SELECTST_SELECTED && ms_iSelectFrame < 10 && AppMain.ms_iFrame%2 == 0){
-					GfxManager.DrawSpriteFlash(_g, 24+ms_iCharIndex, (AppMain.ms_iScreenWidth>>1)+ms_iSelectX, AppMain.ms_iScreenHeight-120, 0, 0f, new Sce.PlayStation.Core.Vector2(1f, 1f), 0, 0xFFFFFFFF, 0xFFFFFFFF);
+					GfxManager.DrawSpriteFlash(_g, 24+ms_iCharIndex, (Define.SIZEX>>1)+ms_iSelectX, Define.SIZEY-120, 0, 0f, new Sce.PlayStation.Core.Vector2(1f, 1f), 0, 0xFFFFFFFF, 0xFFFFFFFF);
 				}
 				
 				int _iBarX = SEL_INFOBAR_X;
-				int _iBarY = AppMain.ms_iScreenHeight-GfxManager.ICON_SIZE_Y-(SEL_INFOSPA_H<<2);
+				int _iBarY = Define.SIZEY-GfxManager.ICON_SIZE_Y-(SEL_INFOSPA_H<<2);
 				string [] _zCharaInfo = {
 					TXT_CHARA_NAMES[ms_iCharIndex],
 					TxtManager.ms_vText[31]+TXT_CHARA_AGES[ms_iCharIndex],
@@ -1779,7 +1779,7 @@ namespace WingWarriors
 				
 				for(i=0;i!=_zCharaInfo.Length;i++){
 					_g.setColor(0xBB000000);
-					_g.fillRect(_iBarX+ms_iSelectInfoBarX[i], _iBarY, AppMain.ms_iScreenWidth-_iBarX+ms_iSelectInfoBarX[i], SEL_INFOBAR_H);
+					_g.fillRect(_iBarX+ms_iSelectInfoBarX[i], _iBarY, Define.SIZEX-_iBarX+ms_iSelectInfoBarX[i], SEL_INFOBAR_H);
 					_g.fillTriangle(_iBarX+ms_iSelectInfoBarX[i], _iBarY, _iBarX+ms_iSelectInfoBarX[i], _iBarY+SEL_INFOBAR_H, _iBarX+ms_iSelectInfoBarX[i]-SEL_INFOBAR_INCX, _iBarY+(SEL_INFOBAR_H>>1));
 					_g.setColor(0xFFFFFFFF);
 					FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, _zCharaInfo[i], _iBarX+SEL_INFOBAR_INCX+ms_iSelectInfoBarX[i], _iBarY+(SEL_INFOBAR_H>>1), 6, -1);
@@ -1788,20 +1788,20 @@ namespace WingWarriors
 				}
 				
 				_g.setColor(0xBB000000);
-				_g.fillRect(0, CHARA_FACEY-ms_iSelectY, AppMain.ms_iScreenWidth, FntManager.FNT_HEIGHT[2]<<1);
+				_g.fillRect(0, CHARA_FACEY-ms_iSelectY, Define.SIZEX, FntManager.FNT_HEIGHT[2]<<1);
 				_g.setColor(0xFFFFFFFF);
 				FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, TxtManager.ms_vText[24], SEL_INFOBAR_INCX, CHARA_FACESIZE2+(CHARA_FACEMARGIN<<1)+1-ms_iSelectY, 6, -1);
 				
 				j = CHARA_FACESIZE2+(CHARA_FACEMARGIN<<1)-ms_iSelectY;
 				for(i=0;i!=NUM_CHARAS;i++){
-					k = AppMain.ms_iScreenWidth+(CHARA_FACESIZE2)-CHARA_FACEMARGIN-((CHARA_FACESIZE+CHARA_FACEMARGIN)*(NUM_CHARAS-i));
+					k = Define.SIZEX+(CHARA_FACESIZE2)-CHARA_FACEMARGIN-((CHARA_FACESIZE+CHARA_FACEMARGIN)*(NUM_CHARAS-i));
 					GfxManager.DrawSprite(_g, IndexSprites.FACE+i, k, j, 0, 0, 0xFFFFFFFF);
 					if(i == ms_iCharIndex)
 						GfxManager.DrawSprite(_g, 20+((AppMain.ms_iFrame/2)%3), k, j, 0, 0, 0xFFFFFFFF);
 				}
 				
 				_g.setColor(0xBB000000);
-				_g.fillRect(0, AppMain.ms_iScreenHeight-GfxManager.ICON_SIZE_Y-kitLogoTime0+ms_iSelectY+4, AppMain.ms_iScreenWidth, GfxManager.ICON_SIZE_Y+kitLogoTime0+4);
+				_g.fillRect(0, Define.SIZEY-GfxManager.ICON_SIZE_Y-kitLogoTime0+ms_iSelectY+4, Define.SIZEX, GfxManager.ICON_SIZE_Y+kitLogoTime0+4);
 				
 				// Record table 0 is arcade and 1..3 are stage select. Boss mode shows no record
 				// here.
@@ -1811,25 +1811,25 @@ namespace WingWarriors
 				}
 				if(ms_iGameMode == GM_ARCADE || ms_iGameMode == GM_SELECT){
 					_g.setColor(0xFFFFFFFF);
-					FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, TxtManager.ms_vText[IndexTexts.RECORD_SCORE]+ms_iScores[_iRecordTable,0], AppMain.ms_iScreenWidth>>1, AppMain.ms_iScreenHeight-(GfxManager.ICON_SIZE_Y>>1)+ms_iSelectY, 3, -1);
+					FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, TxtManager.ms_vText[IndexTexts.RECORD_SCORE]+ms_iScores[_iRecordTable,0], Define.SIZEX>>1, Define.SIZEY-(GfxManager.ICON_SIZE_Y>>1)+ms_iSelectY, 3, -1);
 				}
 				
 				GfxManager.DrawNavigationIcons(_g, GfxManager.ICON_SQUARE, GfxManager.ICON_CROSS, 255);
 				break;
 			
-			case AppMain.STATE_SCORE:
+			case AppMain.ST_MENU_RANKINGS:
 				
 				ModeMenu.DrawMenuBackground(_g, BG_BGGRAPHIC | BG_GRADIENT);
 				
 				int _iScoreY = SCORES_Y;
 				
 				_g.setColor(0xAA000000);
-				_g.fillRect((AppMain.ms_iScreenWidth>>2)-1, 0, (AppMain.ms_iScreenWidth>>1)+2, kitLogoTime1);
+				_g.fillRect((Define.SIZEX>>2)-1, 0, (Define.SIZEX>>1)+2, kitLogoTime1);
 				_g.fillTriangle(ENDING_INIT_SIZEX-kitLogoTime1, 0, ENDING_INIT_SIZEX, 0, ENDING_INIT_SIZEX, kitLogoTime1);
-				_g.fillTriangle(AppMain.ms_iScreenWidth-ENDING_INIT_SIZEX+kitLogoTime1, 0, AppMain.ms_iScreenWidth-ENDING_INIT_SIZEX, 0, AppMain.ms_iScreenWidth-ENDING_INIT_SIZEX, kitLogoTime1);
+				_g.fillTriangle(Define.SIZEX-ENDING_INIT_SIZEX+kitLogoTime1, 0, Define.SIZEX-ENDING_INIT_SIZEX, 0, Define.SIZEX-ENDING_INIT_SIZEX, kitLogoTime1);
 				
 				_g.setColor(0xFFFFFFFF);
-				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[IndexTexts.RECORD_TITLE], AppMain.ms_iScreenWidth>>1, kitLogoTime0, 3, -1);
+				FntManager.DrawFont(_g, 1, TxtManager.ms_vText[IndexTexts.RECORD_TITLE], Define.SIZEX>>1, kitLogoTime0, 3, -1);
 				
 				string _zScoresTable = "";
 				
@@ -1843,11 +1843,11 @@ namespace WingWarriors
 				}
 				
 				int iCharWidth = FntManager.StringWidth(2, _zScoresTable);
-				FntManager.DrawFont(_g, 2, _zScoresTable, AppMain.ms_iScreenWidth>>1, 139, 3, -1);
+				FntManager.DrawFont(_g, 2, _zScoresTable, Define.SIZEX>>1, 139, 3, -1);
 				
 				if((AppMain.ms_iFrame&3) >= 1){					
-					GfxManager.DrawSprite(_g, IndexSprites.MENU_OPTIONS, (AppMain.ms_iScreenWidth>>1) - (iCharWidth>>1)-22, 139, 0, 0, 0xFFFFFFFF);
-					GfxManager.DrawSprite(_g, IndexSprites.MENU_OPTIONS+1, (AppMain.ms_iScreenWidth>>1) + (iCharWidth>>1)+22, 139, 0, 0, 0xFFFFFFFF);
+					GfxManager.DrawSprite(_g, IndexSprites.MENU_OPTIONS, (Define.SIZEX>>1) - (iCharWidth>>1)-22, 139, 0, 0, 0xFFFFFFFF);
+					GfxManager.DrawSprite(_g, IndexSprites.MENU_OPTIONS+1, (Define.SIZEX>>1) + (iCharWidth>>1)+22, 139, 0, 0, 0xFFFFFFFF);
 				}
 	
 				int _iScoreExtraX = ms_iScoreExtraX;
@@ -1855,7 +1855,7 @@ namespace WingWarriors
 				for(i=0;i!=NUM_SCORES;i++){
 					
 					_g.setColor(0xAA000000);
-					_g.fillRect(0, _iScoreY-kitLogoTime0, AppMain.ms_iScreenWidth, kitLogoTime1);
+					_g.fillRect(0, _iScoreY-kitLogoTime0, Define.SIZEX, kitLogoTime1);
 					
 					_g.setAlpha(255);
 					// Rows alternate the sign of the slide offset, so odd rows come in from the
@@ -1871,7 +1871,7 @@ namespace WingWarriors
 					
 					_g.setColor(_iScoreColor);
 					FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, ms_zScores[ms_iScoresTable,i], 68+CHARA_FACESIZE+17+_iScoreExtraX, _iScoreY, 6, -1);
-					FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, ms_iScores[ms_iScoresTable,i].ToString(), AppMain.ms_iScreenWidth-68+_iScoreExtraX, _iScoreY, 10, -1);
+					FntManager.DrawFont(_g, IndexFonts.INDEX_MENU, ms_iScores[ms_iScoresTable,i].ToString(), Define.SIZEX-68+_iScoreExtraX, _iScoreY, 10, -1);
 	
 					_iScoreY += SCORES_OPTION_H;
 					_iScoreExtraX = -_iScoreExtraX;
@@ -1881,15 +1881,15 @@ namespace WingWarriors
 				
 				break;
 				
-			case AppMain.STATE_ENDING:
+			case AppMain.ST_MENU_ENDING:
 	
 				ModeMenu.DrawMenuBackground(_g, BG_GRADIENT | BG_ENDING);
 				
 				if(ms_iEndingState == 0){
 					_g.setColor(ModeMenu.ms_iReverseColor);
-					FntManager.DrawFontInRectangle(_g, 1, TxtManager.ms_vText, ENDING_TEXTID[ms_iCharIndex][ms_iEndingIndex], (AppMain.ms_iScreenWidth>>1)+1, ABOUTBOX_Y+1, ABOUTBOX_TEXT_W, HELP_SPACINGY, 17, 0, ms_iEndingFrame, ms_iEndingFrame == 1);
+					FntManager.DrawFontInRectangle(_g, 1, TxtManager.ms_vText, ENDING_TEXTID[ms_iCharIndex][ms_iEndingIndex], (Define.SIZEX>>1)+1, ABOUTBOX_Y+1, ABOUTBOX_TEXT_W, HELP_SPACINGY, 17, 0, ms_iEndingFrame, ms_iEndingFrame == 1);
 					_g.setColor(0xFFFFFFFF);
-					FntManager.DrawFontInRectangle(_g, 1, TxtManager.ms_vText, ENDING_TEXTID[ms_iCharIndex][ms_iEndingIndex], AppMain.ms_iScreenWidth>>1, ABOUTBOX_Y, ABOUTBOX_TEXT_W, HELP_SPACINGY, 17, 0, ms_iEndingFrame, ms_iEndingFrame == 1);
+					FntManager.DrawFontInRectangle(_g, 1, TxtManager.ms_vText, ENDING_TEXTID[ms_iCharIndex][ms_iEndingIndex], Define.SIZEX>>1, ABOUTBOX_Y, ABOUTBOX_TEXT_W, HELP_SPACINGY, 17, 0, ms_iEndingFrame, ms_iEndingFrame == 1);
 				}
 				else{
 					_g.setColor(0xFFFFFFFF);

@@ -804,6 +804,37 @@ namespace WingWarriors
 		}
 
 		/**
+		 * handling string-2-dimensional-array data  (actual data-reading)
+		 * mode: SAVE => Save data
+		 * mode: LOAD => Load data
+		 * note: each element as in RmsProcessData(String)
+		 */
+		//used only here
+
+		private static String[,] RmsProcessData(String[,] _zData)
+		{
+			if (ms_iRmsMode == MODE_LOAD)
+			{
+				_zData = new String[ms_iRmsData[ms_iRmsOffset++], ms_iRmsData[ms_iRmsOffset++]];
+			}
+			else
+			{
+				ms_iRmsData[ms_iRmsOffset++] = (Byte)_zData.GetLength(0);
+				ms_iRmsData[ms_iRmsOffset++] = (Byte)_zData.GetLength(1);
+			}
+
+			for (Int32 i = 0; i < _zData.GetLength(0); ++i)
+			{
+				for (Int32 j = 0; j < _zData.GetLength(1); ++j)
+				{
+					_zData[i, j] = RmsProcessData(_zData[i, j]);
+				}
+			}
+
+			return _zData;
+		}
+
+		/**
 		 * since this game distributes over several files, we need a method to delete a file ... this file will be calculated if it
 		 * does not already exist.
 		 */
