@@ -288,7 +288,7 @@ namespace WingWarriors
 			{
 				for (_i = 0; _i < 16; _i++)
 				{
-					_iColor = GfxManager.GetBlendedColor(STGCLEAR_COLOR1, STGCLEAR_COLOR2, _i << 4);
+					_iColor = Graphics.GetBlendedColor(STGCLEAR_COLOR1, STGCLEAR_COLOR2, _i << 4);
 					_g.setColor(_iColor);
 					_g.setAlpha(_iAlpha);
 					_g.fillRect(0, _i * _iHeight, 960, _iHeight);
@@ -306,13 +306,13 @@ namespace WingWarriors
 			{
 				// Colour weight is the triangle's position over the screen height, shifted to a 0
 				// to 256 range.
-				_g.setColor((uint)((_iAlpha << 24) | GfxManager.GetBlendedColor(STGCLEAR_COLOR2, STGCLEAR_COLOR1, (((_iScroll + _i) << 8) / (960 + _iScroll)))));
+				_g.setColor((uint)((_iAlpha << 24) | Graphics.GetBlendedColor(STGCLEAR_COLOR2, STGCLEAR_COLOR1, (((_iScroll + _i) << 8) / (960 + _iScroll)))));
 				_g.fillTriangle(34, _iScroll - STGCLEAR_TRIANGLESIZE + _i, 194, _iScroll - CLEAR_TXT_MARGIN + _i, 34, _iScroll + _i); 
 			}
 			
 			for (_i = 0; _i < 960 + STGCLEAR_TRIANGLESIZE; _i += STGCLEAR_TRIANGLESIZE)
 			{
-				_g.setColor((uint)((_iAlpha << 24) | GfxManager.GetBlendedColor(STGCLEAR_COLOR1, STGCLEAR_COLOR2, (((_iScroll + _i) << 8) / (960 + _iScroll)))));
+				_g.setColor((uint)((_iAlpha << 24) | Graphics.GetBlendedColor(STGCLEAR_COLOR1, STGCLEAR_COLOR2, (((_iScroll + _i) << 8) / (960 + _iScroll)))));
 				_g.setAlpha(_iAlpha);
 				_g.fillTriangle(350, (960 + STGCLEAR_TRIANGLESIZE / 2) - _i - _iScroll, 510, 960 - _i - _iScroll, 510, (960 + STGCLEAR_TRIANGLESIZE) - _i - _iScroll); 
 			}

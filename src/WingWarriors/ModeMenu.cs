@@ -1405,7 +1405,7 @@ namespace WingWarriors
 				uint _iColor2 = (uint)(0xFF000000 | (ms_iLightRed <<16 | ms_iLightGreen <<8 | ms_iLightBlue));
 					
 				
-				_g.setImageColor(GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor1),GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor2));
+				_g.setImageColor(javax.microedition.lcdui.Graphics.GetBlendedColor(_iColor1,_iColor2,_iBlendColor1),javax.microedition.lcdui.Graphics.GetBlendedColor(_iColor1,_iColor2,_iBlendColor2));
 				_g.drawImage(GfxManager.ms_vImages[IndexSprites.BACKGROUND], AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight, 40);
 				_g.setColor(255,255,255);
 			}
@@ -1433,7 +1433,7 @@ namespace WingWarriors
 				uint _iColor2 = (uint)(0xFF000000 | (ms_iLightRed <<16 | ms_iLightGreen <<8 | ms_iLightBlue));
 					
 				
-				_g.setImageColor(GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor1),GfxManager.GetBlendedColor(_iColor1,_iColor2,_iBlendColor2));
+				_g.setImageColor(javax.microedition.lcdui.Graphics.GetBlendedColor(_iColor1,_iColor2,_iBlendColor1),javax.microedition.lcdui.Graphics.GetBlendedColor(_iColor1,_iColor2,_iBlendColor2));
 				_g.drawImage(GfxManager.ms_vImages[25+ms_iCharIndex], AppMain.ms_iScreenWidth, AppMain.ms_iScreenHeight, 40);
 				_g.setColor(255,255,255);
 			}
