@@ -102,9 +102,9 @@ namespace WingWarriors {
 			if (ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE) {
 				// Left key area: x below ICON_SIZE_X and y within ICON_SIZE_Y of the bottom edge.
 				if (_iSoftKey == TOUCH_L_SOFTK)
-					ms_bSoftLeft = (ms_iScreenTouched_X < GfxManager.ICON_SIZE_X && ms_iScreenTouched_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y));
+					ms_bSoftLeft = (ms_iScreenTouched_X < GfxManager.ICON_SIZE_X && ms_iScreenTouched_Y > (Define.SIZEY - GfxManager.ICON_SIZE_Y));
 					else if (_iSoftKey == TOUCH_R_SOFTK)
-						ms_bSoftRight = (ms_iScreenTouched_X > (GfxManager.DISPLAY_WIDTH - GfxManager.ICON_SIZE_X) && ms_iScreenTouched_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y));
+						ms_bSoftRight = (ms_iScreenTouched_X > (Define.SIZEX - GfxManager.ICON_SIZE_X) && ms_iScreenTouched_Y > (Define.SIZEY - GfxManager.ICON_SIZE_Y));
 			} else if(ms_iScreenTouched_Map == GameScreenMap.TYPE_NONE) {
 				if (_iSoftKey == TOUCH_L_SOFTK && ms_bSoftLeft) {
 					ms_bSoftLeft	= false;
@@ -128,8 +128,8 @@ namespace WingWarriors {
 			bool _bResult = false;
 			
 			if (ms_iScreenTouched_Map == GameScreenMap.TYPE_TOUCH || ms_iScreenTouched_Map == GameScreenMap.TYPE_SLIDE) {
-						ms_bSoftRight = (ms_iScreenTouched_X > (GfxManager.DISPLAY_WIDTH - GfxManager.ICON_SIZE_X) && ms_iScreenTouched_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y) &&
-						(ms_iScreenOrigin_X > (GfxManager.DISPLAY_WIDTH - GfxManager.ICON_SIZE_X) && ms_iScreenOrigin_Y > (GfxManager.DISPLAY_HEIGHT - GfxManager.ICON_SIZE_Y)));
+						ms_bSoftRight = (ms_iScreenTouched_X > (Define.SIZEX - GfxManager.ICON_SIZE_X) && ms_iScreenTouched_Y > (Define.SIZEY - GfxManager.ICON_SIZE_Y) &&
+						(ms_iScreenOrigin_X > (Define.SIZEX - GfxManager.ICON_SIZE_X) && ms_iScreenOrigin_Y > (Define.SIZEY - GfxManager.ICON_SIZE_Y)));
 			} else if(ms_iScreenTouched_Map == GameScreenMap.TYPE_NONE) {
 					if (_iSoftKey == TOUCH_R_SOFTK && ms_bSoftRight) {
 						_bResult 		= true;

@@ -11,10 +11,6 @@ namespace WingWarriors
 	/// </summary>
 	public class GfxManager
 	{
-		public const int DISPLAY_WIDTH = 544;
-		public const int DISPLAY_HEIGHT = 960;
-		public const int BACK_SCREEN_HEIGHT = 960;
-
 		// Navigation icons are sprite ids; each one's pressed look sits 5 ids before it.
 		public const int ICON_NONE = -1;
 		public const int ICON_CIRCLE = 10;
@@ -179,9 +175,9 @@ namespace WingWarriors
 			uint iColor = (uint)(_iAlpha << 24 | 0xFFFFFF);
 			// The icons' hot spot is their bottom-right corner.
 			if (_iLeft != ICON_NONE)
-				DrawSprite(_g, _iLeft, ICON_SIZE_X, DISPLAY_HEIGHT, 0, 0, iColor);
+				DrawSprite(_g, _iLeft, ICON_SIZE_X, Define.SIZEY, 0, 0, iColor);
 			if (_iRight != ICON_NONE)
-				DrawSprite(_g, _iRight, DISPLAY_WIDTH, DISPLAY_HEIGHT, 0, 0, iColor);
+				DrawSprite(_g, _iRight, Define.SIZEX, Define.SIZEY, 0, 0, iColor);
 		}//DrawNavigationIcons()
 
 		/// <summary>
@@ -208,8 +204,8 @@ namespace WingWarriors
 
 		// ---------------------------------------------------------------------------------------
 		// Particles: x, y, speed x, y, acceleration x, y, size x, y (all 8-bit fixed point),
-		// frames left, frames, type. Type 0 is placed in the game's 240 x 420 field, the other
-		// types in screen pixels.
+		// frames left, frames, type. Type 0 is placed in the game's Define.BASE_SIZEX x BASE_SIZEY
+		// field, the other types in screen pixels.
 		private const int MAX_PARTICLES = 64;
 		private static int[][] ms_iParticle = new int[MAX_PARTICLES][];
 		private static uint[] ms_iParticleColor = new uint[MAX_PARTICLES];
@@ -252,10 +248,10 @@ namespace WingWarriors
 				int iX = iP[0], iY = iP[1], iW = iP[6], iH = iP[7];
 				if (iP[10] == 0)
 				{
-					iX = iX * DISPLAY_WIDTH / 240;
-					iW = iW * DISPLAY_WIDTH / 240;
-					iY = iY * DISPLAY_HEIGHT / 420;
-					iH = iH * DISPLAY_HEIGHT / 420;
+					iX = iX * Define.SIZEX / Define.BASE_SIZEX;
+					iW = iW * Define.SIZEX / Define.BASE_SIZEX;
+					iY = iY * Define.SIZEY / Define.BASE_SIZEY;
+					iH = iH * Define.SIZEY / Define.BASE_SIZEY;
 				}
 				_g.setColor((uint)((255 * iP[8] / iP[9]) << 24) | (ms_iParticleColor[i] & 0xFFFFFF));
 				_g.fillRect((iX - (iW >> 1)) >> 8, (iY - (iH >> 1)) >> 8, iW >> 8, iH >> 8);

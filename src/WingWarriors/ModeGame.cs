@@ -104,10 +104,10 @@ namespace WingWarriors
 		
 		private static int BOSSTALK_HEIGHT = AppMain.ARCADE_SCREEN_HEIGHT / 3;
 		private static int BOSSTALK_FACEY_P1 = BOSSTALK_HEIGHT/2 - 8;
-		private static int BOSSTALK_FACEY_P2 = GfxManager.BACK_SCREEN_HEIGHT - BOSSTALK_HEIGHT/2 + 8;
+		private static int BOSSTALK_FACEY_P2 = Define.SIZEY - BOSSTALK_HEIGHT/2 + 8;
 		private static int BOSSTALK_NAMEY_H = 16;
 		private static int BOSSTALK_NAMEY_P1 = BOSSTALK_HEIGHT - 42;
-		private static int BOSSTALK_NAMEY_P2 = GfxManager.BACK_SCREEN_HEIGHT - BOSSTALK_HEIGHT + 42 + BOSSTALK_NAMEY_H;
+		private static int BOSSTALK_NAMEY_P2 = Define.SIZEY - BOSSTALK_HEIGHT + 42 + BOSSTALK_NAMEY_H;
 		
 		private static int WARNING_BARY_UP = AppMain.ARCADE_SCREEN_CENTER_Y - 24;
 		private static int WARNING_BARY_DOWN = AppMain.ARCADE_SCREEN_CENTER_Y + 24;
