@@ -17,7 +17,8 @@ namespace WingWarriors
 		public const int ICON_CROSS = 11;
 		public const int ICON_SQUARE = 12;
 		/// <summary>
-		/// The bottom corners this size answer to touch as soft keys (Game.GameScreenSoftkey).
+		/// Size of the icons and of the bottom corners that touch turns into soft keys
+		/// (Game.GameScreenSoftkey).
 		/// </summary>
 		public const int ICON_SIZE_X = 80;
 		public const int ICON_SIZE_Y = 80;
