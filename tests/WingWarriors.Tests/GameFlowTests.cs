@@ -1,0 +1,49 @@
+using System.IO;
+using Xunit;
+
+namespace WingWarriors.Tests
+{
+    public class GameFlowTests
+    {
+        [Fact]
+        public void ReadmeScriptStartsWithSavedDataThenPlaysAStageAndQuits()
+        {
+            Device.ClearSaves();
+            Device.Start();
+            Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_MAIN, "Start");
+            ModeMenu.ms_iScores[0, 0] = 77777;
+            ModeMenu.ms_zScores[0, 0] = "SAVED";
+            RmsManager.RmsSaveData("WWRECDAT");
+            ModeMenu.ms_iHiStage = 1;
+            RmsManager.RmsSaveData("WWPLYDAT");
+            SndManager.ms_bSound = false;
+            TxtManager.ms_iLanguage = -1;
+            RmsManager.RmsSaveData("WWSYSDAT");
+            SndManager.ms_bSound = true;
+
+            Device.Start("es-ES");
+            Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_MAIN, "Start");
+            Assert.Equal(77777, ModeMenu.ms_iScores[0, 0]);
+            Assert.Equal("SAVED", ModeMenu.ms_zScores[0, 0]);
+            Assert.Equal(1, ModeMenu.ms_iHiStage);
+            Assert.False(SndManager.ms_bSound);
+            Assert.Equal("/es.lng", TxtManager.ms_zLanguageTextFile[TxtManager.ms_iLanguage]);
+            Assert.Equal("JUGAR", TxtManager.ms_vText[TxtManager.TXT_PLAY]);
+
+            SndManager.ms_bSound = true;
+            Device.ClearSaves();
+            string zDir = System.AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(zDir, "script.txt"))) zDir = Path.GetDirectoryName(zDir);
+            bool bPlayed = false;
+            Device.Start();
+            foreach (string zLine in File.ReadAllLines(Path.Combine(zDir, "script.txt")))
+            {
+                Device.Play(zLine);
+                bPlayed |= AppMain.ms_iState == AppMain.ST_GAME_PLAYING;
+            }
+            Assert.True(bPlayed);
+            Assert.Equal(1, ModeMenu.ms_iCharIndex);
+            Assert.Equal(AppMain.ST_MENU_MAIN, AppMain.ms_iState);
+        }
+    }
+}
