@@ -436,6 +436,8 @@ namespace WingWarriors
 				
 				TxtManager.LanguageLoadConfiguration();
 				ms_bLanguageDetected = TxtManager.LanguageDetection();
+				// A locale that no language file matches starts in the first listed language.
+				if(!ms_bLanguageDetected) TxtManager.ms_iLanguage = 0;
 				break;				
 			
 			

@@ -45,5 +45,15 @@ namespace WingWarriors.Tests
             Assert.Equal(1, ModeMenu.ms_iCharIndex);
             Assert.Equal(AppMain.ST_MENU_MAIN, AppMain.ms_iState);
         }
+
+        [Fact]
+        public void UnknownLocaleStartsInTheFirstListedLanguage()
+        {
+            Device.ClearSaves();
+            Device.Start("fr-FR");
+            Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_MAIN, "Start");
+            Assert.Equal(0, TxtManager.ms_iLanguage);
+            Assert.Equal("PLAY", TxtManager.ms_vText[TxtManager.TXT_PLAY]);
+        }
     }
 }
