@@ -260,23 +260,23 @@ namespace WingWarriors
 
                             if (ms_iCharLives > 0)
                             {
-                                if (ms_iPerfectScore == PERFECT_SCORE)
-                                {
-                                    ms_iPerfectScore = 2000;
-                                }
-                                else if (ms_iPerfectScore == 2000)
-                                {
-                                    ms_iPerfectScore = 500;
-                                }
-                                else if (ms_iPerfectScore == 500)
-                                {
-                                    ms_iPerfectScore = 0;
-                                }
-
-                                // Respawning resets the multiplier and starts the intro rise from
-                                // below the play area.
+                                // Respawning, once per life lost, takes the perfect bonus one step
+                                // down, resets the multiplier and starts the intro rise from below
+                                // the play area.
                                 if ((ms_iCharFrame >> 8) >= 20)
                                 {
+                                    if (ms_iPerfectScore == PERFECT_SCORE)
+                                    {
+                                        ms_iPerfectScore = 2000;
+                                    }
+                                    else if (ms_iPerfectScore == 2000)
+                                    {
+                                        ms_iPerfectScore = 500;
+                                    }
+                                    else if (ms_iPerfectScore == 500)
+                                    {
+                                        ms_iPerfectScore = 0;
+                                    }
                                     ms_fScoreMultiplier = 100;
                                     ms_iScoreFrame = 60;
                                     ms_iCharState = 5;

@@ -620,12 +620,14 @@ namespace WingWarriors
 			PWUPTYPE_SPWUP 	= 3;
 			PWUPTYPE_1000		= 4;
 
-			// Each row pairs a normal sprite id with a special sprite id. The last row repeats the
-			// first.
+			// Each row pairs a normal sprite id with a special sprite id, one row per PWUPTYPE. The
+			// last two rows (the special power-up, and the 1000 points an overflowing one turns
+			// into) repeat the first.
 			POWER_SPRID = new int[][] {
 				new int[] {66/*POWERA0*/, 75/*SPPOWERB0*/},
 				new int[] {67/*POWERB0*/, 76/*SPPOWERB1*/},
 				new int[] {BOSS_GAUGE_X/*POWERC0*/, 77/*SPPOWERC0*/},
+				new int[] {66, 75},
 				new int[] {66, 75}
 			};
 			
