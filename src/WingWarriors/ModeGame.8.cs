@@ -49,7 +49,8 @@ namespace WingWarriors
 				new short[] {/*SHP_REATTACH*/20}
 			};
 			
-			// The no entry comes first (TxtManager.TXT_NO is 9, TXT_YES is 8), so index 0 is no and index 1, which quits, is yes.
+			// The no entry comes first (TxtManager.TXT_NO is 9, TXT_YES is 8), so index 0 is no and
+			// index 1, which quits, is yes.
 			MENUQUIT_TEXTID = new short[/*MENUQUIT_TEXTS*/2][] {
 				new short[] {/*PRE_SHOP_YES*/9},
 				new short[] {/*PRE_SHOP_NO*/8}
