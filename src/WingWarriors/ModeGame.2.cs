@@ -250,7 +250,7 @@ namespace WingWarriors
                                     {
                                         // The clearing radius grows with ms_iCharFrame, so enemies
                                         // farther away are cleared as the transition goes on.
-                                        if (get_dist(ms_iCharX, ms_iCharY, ms_iEnemy[a, 1], ms_iEnemy[a, 2]) < (ms_iCharFrame << 5))
+                                        if (get_dist(ms_iCharX, ms_iEnemy[a, 1], ms_iCharY, ms_iEnemy[a, 2]) < (ms_iCharFrame << 5))
                                         {
                                             ms_iEnemy[a, 8] = 0;
                                         }

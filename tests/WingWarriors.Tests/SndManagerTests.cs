@@ -34,6 +34,7 @@ namespace WingWarriors.Tests
         {
             SndManager.InitSoundFX();
             SndManager.StopMusic();
+            SndManager.ms_iCurrentMusicClip = SndManager.CLIP_NOSOUND;
             SndManager.StopFX(SndManager.FX_GAME_WIND);
             SndManager.ms_bSound = false;
             try
