@@ -19,7 +19,6 @@ namespace WingWarriors.Tests
             SndManager.ms_bSound = false;
             TxtManager.ms_iLanguage = -1;
             RmsManager.RmsSaveData("WWSYSDAT");
-            SndManager.ms_bSound = true;
 
             Device.Start("es-ES");
             Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_MAIN, "Start");
@@ -30,7 +29,6 @@ namespace WingWarriors.Tests
             Assert.Equal("/es.lng", TxtManager.ms_zLanguageTextFile[TxtManager.ms_iLanguage]);
             Assert.Equal("JUGAR", TxtManager.ms_vText[TxtManager.TXT_PLAY]);
 
-            SndManager.ms_bSound = true;
             Device.ClearSaves();
             string zDir = System.AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(zDir, "script.txt"))) zDir = Path.GetDirectoryName(zDir);

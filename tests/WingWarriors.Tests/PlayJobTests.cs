@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Reflection;
-using Sce.PlayStation.HighLevel.GameEngine2D;
 using Xunit;
 
 namespace WingWarriors.Tests
@@ -18,8 +16,6 @@ namespace WingWarriors.Tests
         {
             Device.ClearSaves();
             Device.Start();
-            ModeMenu.ms_bCheatMode = false;   // a new process starts without these
-            ModeGame.ms_bNewRecord = false;
             ModeMenu.ms_iHiStage = _iHiStage;
             RmsManager.RmsSaveData("WWPLYDAT");
             foreach (int iTable in _iLowTables)
@@ -31,10 +27,8 @@ namespace WingWarriors.Tests
             Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_PLAYMENU);
         }
 
-        static string[] Listed() => Menu.ms_vTextNode.Children.Select(n => ((Label)n).Text).ToArray();
         static string[] Texts(params int[] _iIds) => _iIds.Select(i => TxtManager.ms_vText[i]).ToArray();
         static int[] Row(int _iTable) => Enumerable.Range(0, 5).Select(i => ModeMenu.ms_iScores[_iTable, i]).ToArray();
-        static int Private(System.Type _t, string _zField) => (int)_t.GetField(_zField, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         static void UntilPilotSelect() =>
             Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_SELECTCHARA && !Game.ms_bFadingIn);
@@ -45,7 +39,7 @@ namespace WingWarriors.Tests
             Device.Until(() => AppMain.ms_iState == AppMain.ST_GAME_BOSSINTRO || AppMain.ms_iState == AppMain.ST_GAME_OVER);
             if (AppMain.ms_iState == AppMain.ST_GAME_BOSSINTRO) Device.Play("Start", "");
             Device.Until(() => AppMain.ms_iState == AppMain.ST_GAME_OVER);
-            int iScore = Private(typeof(ModeGame), "ms_iCharScore");
+            int iScore = Device.Private<int>(typeof(ModeGame), "ms_iCharScore");
             Device.Play("Start", "");
             Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_RANKINGS, "", 60);
             return iScore;
@@ -62,7 +56,7 @@ namespace WingWarriors.Tests
             for (int iHiStage = 0; iHiStage <= 3; iHiStage++)
             {
                 StartAtPlayMenu(iHiStage);
-                Assert.Equal(Texts(vListed[iHiStage]), Listed());
+                Assert.Equal(Texts(vListed[iHiStage]), Device.Listed());
             }
             Device.Play("Down", "", "Down", "", "Circle", "");
             UntilPilotSelect();
@@ -76,7 +70,7 @@ namespace WingWarriors.Tests
             for (int i = 0; i < 6; i++)
             {
                 Device.Play(i < 5 ? "Right" : "Left", "");
-                iTables[i] = Private(typeof(ModeMenu), "ms_iScoresTable");
+                iTables[i] = Device.Private<int>(typeof(ModeMenu), "ms_iScoresTable");
             }
             Assert.Equal(new[] { 1, 2, 3, 4, 0, 4 }, iTables);
             Device.Play("Cross", "");
@@ -123,7 +117,7 @@ namespace WingWarriors.Tests
             int iScore = PlayToGameOver();
             Assert.InRange(iScore, LOW_ROW[2] + 1, LOW_ROW[1] - 1);
             Assert.True(ModeGame.ms_bNewRecord);
-            Assert.Equal(0, Private(typeof(ModeMenu), "ms_iScoresTable"));
+            Assert.Equal(0, Device.Private<int>(typeof(ModeMenu), "ms_iScoresTable"));
             Assert.Equal(2, ModeGame.ms_iNewRecordIndex);
 
             Device.Start();
@@ -148,7 +142,7 @@ namespace WingWarriors.Tests
 
             Device.Play("Square", "");
             int iScore = PlayToGameOver();
-            Assert.Equal(2, Private(typeof(ModeMenu), "ms_iScoresTable"));
+            Assert.Equal(2, Device.Private<int>(typeof(ModeMenu), "ms_iScoresTable"));
             Device.Start();
             Assert.Equal(LOW_ROW, Row(0));
             Assert.Equal(new[] { 90000, 80000, iScore, 100, 50 }, Row(2));
