@@ -16,16 +16,11 @@ namespace Sce.PlayStation.HighLevel.GameEngine2D
     public class Node
     {
         public Vector2 Position;
-        public Node Parent;
         public List<Node> Children = new List<Node>();
 
-        public void AddChild(Node child) { child.Parent = this; Children.Add(child); }
+        public void AddChild(Node child) { Children.Add(child); }
 
-        public void RemoveAllChildren(bool doCleanup)
-        {
-            foreach (Node child in Children) child.Parent = null;
-            Children.Clear();
-        }
+        public void RemoveAllChildren(bool doCleanup) { Children.Clear(); }
     }
 
     public class Label : Node

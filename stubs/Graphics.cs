@@ -49,8 +49,6 @@ namespace Sce.PlayStation.Core.Graphics
             Height = (header[20] << 24) | (header[21] << 16) | (header[22] << 8) | header[23];
         }
 
-        public Texture2D(string fileName, bool mipmap) : this(fileName, mipmap, PixelFormat.Rgba) { }
-
         public Texture2D(int width, int height, bool mipmap, PixelFormat format, PixelBufferOption option = PixelBufferOption.None)
         {
             Width = width;
@@ -113,7 +111,6 @@ namespace Sce.PlayStation.Core.Graphics
         }
 
         public void Enable(EnableMode mode, bool status) { Enabled[(int)mode] = status; }
-        public bool IsEnabled(EnableMode mode) { return Enabled[(int)mode]; }
         public void SetBlendFunc(BlendFuncMode mode, BlendFuncFactor src, BlendFuncFactor dst) { BlendMode = mode; BlendSrc = src; BlendDst = dst; }
         public void SetScissor(int x, int y, int w, int h) { ScissorX = x; ScissorY = y; ScissorW = w; ScissorH = h; }
         public void SetViewport(int x, int y, int w, int h) { ViewportX = x; ViewportY = y; ViewportW = w; ViewportH = h; }

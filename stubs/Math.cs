@@ -43,8 +43,6 @@ namespace Sce.PlayStation.Core
             M31 = m31; M32 = m32; M33 = m33; M34 = m34; M41 = m41; M42 = m42; M43 = m43; M44 = m44;
         }
 
-        public static readonly Matrix4 Identity = new Matrix4(1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1);
-
         // Element (row r, column c) of the column-major layout: column c is M(c+1)1..M(c+1)4.
         float Get(int r, int c)
         {
