@@ -27,8 +27,9 @@ namespace Sce.PlayStation.Core.Environment
 
         /// <summary>
         /// One call is one frame. A line of standard input is an optional frame count, then the
-        /// buttons held and optionally "touch X Y" (physical pixels); the line holds for that many
-        /// frames. At the end of input the process ends, as the device's quit does.
+        /// buttons held, optionally "touch X Y" (physical pixels) and "stick X Y" (the right stick's
+        /// axes, -1..1); the line holds for that many frames. At the end of input the process ends,
+        /// as the device's quit does.
         /// </summary>
         public static void CheckEvents()
         {
@@ -49,7 +50,7 @@ namespace Sce.PlayStation.Core.Environment
 
             GamePadButtons vButtons = 0;
             bool bTouch = false;
-            float fX = 0, fY = 0;
+            float fX = 0, fY = 0, fStickX = 0, fStickY = 0;
             for (int i = 0; i < ms_zHeld.Length; i++)
             {
                 if (ms_zHeld[i] == "touch" && i + 2 < ms_zHeld.Length)
@@ -58,9 +59,14 @@ namespace Sce.PlayStation.Core.Environment
                     fX = float.Parse(ms_zHeld[++i]) / 960f - 0.5f;
                     fY = float.Parse(ms_zHeld[++i]) / 544f - 0.5f;
                 }
+                else if (ms_zHeld[i] == "stick" && i + 2 < ms_zHeld.Length)
+                {
+                    fStickX = float.Parse(ms_zHeld[++i], System.Globalization.CultureInfo.InvariantCulture);
+                    fStickY = float.Parse(ms_zHeld[++i], System.Globalization.CultureInfo.InvariantCulture);
+                }
                 else vButtons |= Enum.Parse<GamePadButtons>(ms_zHeld[i]);
             }
-            GamePad.SetFrame(vButtons);
+            GamePad.SetFrame(vButtons, fStickX, fStickY);
             Touch.SetFrame(bTouch, fX, fY);
         }
     }

@@ -15,7 +15,7 @@ namespace Sce.PlayStation.Core.Input
     public struct GamePadData
     {
         public GamePadButtons Buttons, ButtonsDown, ButtonsUp;
-        /// <summary>The input lines name no stick, so it stays centred.</summary>
+        /// <summary>The right stick's axes, -1..1: `stick X Y` on an input line, centred when the line names none.</summary>
         public float AnalogRightX, AnalogRightY;
     }
 
@@ -23,8 +23,10 @@ namespace Sce.PlayStation.Core.Input
     {
         static GamePadData ms_vData;
 
-        internal static void SetFrame(GamePadButtons buttons)
+        internal static void SetFrame(GamePadButtons buttons, float stickX, float stickY)
         {
+            ms_vData.AnalogRightX = stickX;
+            ms_vData.AnalogRightY = stickY;
             GamePadButtons prev = ms_vData.Buttons;
             ms_vData.Buttons = buttons;
             ms_vData.ButtonsDown = buttons & ~prev;
