@@ -113,6 +113,9 @@ namespace WingWarriors
         public static void InitFontManager()
         {
             ms_vMainFont = Font.getFont(Font.FACE_SYSTEM, Font.STYLE_PLAIN, Font.SIZE_SMALL);
+            // DrawFont lays glyphs out in fractions of the logical screen; this scales them back to
+            // its pixels, which the projection takes to the screen.
+            ms_vUnitScreenMatrix = Graphics.projectionMatrix * Matrix4.Scale(Graphics.fSIZEX, Graphics.fSIZEY, 1);
             for (int iFontID = 0; iFontID < 6; ++iFontID)
             {
                 FntManager.LoadFont(iFontID);

@@ -1,4 +1,6 @@
 using System.IO;
+using Sce.PlayStation.Core;
+using javax.microedition.lcdui;
 using Xunit;
 
 namespace WingWarriors.Tests
@@ -52,6 +54,39 @@ namespace WingWarriors.Tests
             Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_MAIN, "Start");
             Assert.Equal(0, TxtManager.ms_iLanguage);
             Assert.Equal("PLAY", TxtManager.ms_vText[TxtManager.TXT_PLAY]);
+        }
+
+        [Fact]
+        public void RightStickPushPicksAMenuRowAndFliesTheShip()
+        {
+            Device.ClearSaves();
+            Device.Start();
+            Device.Until(() => AppMain.ms_iState == AppMain.ST_MENU_MAIN, "Start");
+            Device.Play("5 stick 1 0", "", "Circle", "");
+            Assert.Equal(AppMain.ST_MENU_OPTIONS, AppMain.ms_iState);
+
+            Device.NewGame();
+            int iX = Device.Private<int>(typeof(ModeGame), "ms_iCharX"), iY = Device.Private<int>(typeof(ModeGame), "ms_iCharY");
+            Device.Play("10 stick 0.2 -1");
+            Assert.True(Device.Private<int>(typeof(ModeGame), "ms_iCharX") > iX);
+            Assert.True(Device.Private<int>(typeof(ModeGame), "ms_iCharY") > iY);
+            iX = Device.Private<int>(typeof(ModeGame), "ms_iCharX");
+            Device.Play("10 stick 0 1");
+            Assert.True(Device.Private<int>(typeof(ModeGame), "ms_iCharX") < iX);
+        }
+
+        [Fact]
+        public void DrawFontsMatrixTakesUnitCoordinatesWhereTheProjectionTakesPixels()
+        {
+            Device.Start();
+            // A matrix times a translation to a point holds where it takes that point in M41, M42.
+            Matrix4 vUnit = FntManager.ms_vUnitScreenMatrix * Matrix4.Translation(0.5f, 0.5f, 0), vPixel = Graphics.projectionMatrix * Matrix4.Translation(272, 480, 0);
+            Assert.Equal(vPixel.M41, vUnit.M41, 4);
+            Assert.Equal(vPixel.M42, vUnit.M42, 4);
+            vUnit = FntManager.ms_vUnitScreenMatrix * Matrix4.Translation(1, 1, 0);
+            vPixel = Graphics.projectionMatrix * Matrix4.Translation(544, 960, 0);
+            Assert.Equal(vPixel.M41, vUnit.M41, 4);
+            Assert.Equal(vPixel.M42, vUnit.M42, 4);
         }
     }
 }
