@@ -180,10 +180,9 @@ namespace WingWarriors
             for (int index = 0; index < length; ++index)
             {
                 // Font_GetArrayCode returns an index into the character set, and a character that
-                // is not in the set falls back to its last entry. The mask with 0xFF keeps the
-                // index below 256.
+                // is not in the set falls back to its last entry.
                 int chrCode = (int)_Frase[index];
-                num1 += (int)FntManager.ms_iCharData[_iFontID][(int)FntManager.Font_GetArrayCode(_iFontID, chrCode) & (int)byte.MaxValue][6] + (int)FntManager.FNT_SPACINGX[_iFontID];
+                num1 += (int)FntManager.ms_iCharData[_iFontID][(int)FntManager.Font_GetArrayCode(_iFontID, chrCode)][6] + (int)FntManager.FNT_SPACINGX[_iFontID];
             }
 
             FntManager.ms_iApostrophe = 0;
@@ -563,11 +562,13 @@ namespace WingWarriors
 
                 if (_iChars >= FntManager.ms_iDrawRectChars)
                 {
-                    FntManager.DrawFont(_g, _iFontID, FntManager.ms_zDrawRectFontStr[index], _iPosX, num1, _iFontAnchor, -1);
+                    if (!FntManager.ms_zDrawRectFontStr[index].Equals(""))
+                        FntManager.DrawFont(_g, _iFontID, FntManager.ms_zDrawRectFontStr[index], _iPosX, num1, _iFontAnchor, -1);
                 }
                 else
                 {
-                    FntManager.DrawFont(_g, _iFontID, FntManager.ms_zDrawRectFontStr[index], _iPosX, num1, _iFontAnchor, FntManager.ms_zDrawRectFontStr[index].Length - 1 - (FntManager.ms_iDrawRectChars - _iChars));
+                    if (!FntManager.ms_zDrawRectFontStr[index].Equals(""))
+                        FntManager.DrawFont(_g, _iFontID, FntManager.ms_zDrawRectFontStr[index], _iPosX, num1, _iFontAnchor, FntManager.ms_zDrawRectFontStr[index].Length - 1 - (FntManager.ms_iDrawRectChars - _iChars));
                     break;
                 }
                 num1 += _iFontSpacingY;

@@ -32,12 +32,10 @@ namespace WingWarriors
             int iTextLength = _vFont.stringWidth(_sStrText, _sStrText);
             int iSpacePos = 0;
 
-            // Finds the last space at an index from 1 to 10. Strings of 10 characters or fewer are
-            // also read at index 10 and below, so they must contain at least 11 characters or
-            // exactly i characters.
+            // Finds the last space at an index from 1 to 10 that lies within the string.
             for (int i = 1; i < 11; i++)
             {
-                if (i != _sStrText.Length)
+                if (i < _sStrText.Length)
                 {
                     if (_sStrText.Substring(i, 1).Equals(" ")) iSpacePos = i;
                 }//if

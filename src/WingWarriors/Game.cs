@@ -196,7 +196,7 @@ namespace WingWarriors {
 		private static Vector2[]	ms_iVerticeIn		= new Vector2[ARC_SIDES + 1];
 
 		public static void fillArc(Vector2 _Where,int iSizeX,int iSizeY,int _iStrokeSize,float _fStartAngle,float _fSweepAngle,int _cColor) {
-			int iStartAngle = (int)(_fStartAngle*((2*Math.PI)/360));
+			double iStartAngle = _fStartAngle*((2*Math.PI)/360);
 			// Degrees to side count. A 90-degree sweep gives 60*90/360 = 15 sides; a fractional
 			// result is truncated.
 			int iSides		= (int)((fARC_SIDES*_fSweepAngle)/360.0f);

@@ -137,7 +137,8 @@ namespace WingWarriors
             _g.setAlpha( iAlpha );
             _g.setBlendMode( 2 );
             
-            // Starts at 1, so the bolt at angle zero is skipped.
+            // Starts at 1: float stepping gives a last angle just under 2π, which draws the bolt
+            // at angle zero.
             for ( int i=1 ; i<vVectors.Length ; i++ )
             {
               _g.drawImage(GfxManager.ms_vImages[28], x + (int)(vVectors[i].X), y + (int)(vVectors[i].Y), 3);

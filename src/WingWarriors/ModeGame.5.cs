@@ -404,7 +404,7 @@ namespace WingWarriors
 								int bossdist = renderX(BOSS_GAUGE_X);
 								int bosstall = renderY(60);
 								GfxManager.DrawThunder(_g, gx-bossdist, gy, gx, gy-bosstall, 1 + (ms_iCharPowUps >> 1), 3, BULLET_COLOR[ms_Bullet[i, 0]][0]);
-								GfxManager.DrawThunder(_g, gx+BOSS_GAUGE_X, gy, gx, gy-bosstall, 1, 3, BULLET_COLOR[ms_Bullet[i, 0]][0]);
+								GfxManager.DrawThunder(_g, gx+bossdist, gy, gx, gy-bosstall, 1, 3, BULLET_COLOR[ms_Bullet[i, 0]][0]);
 								GfxManager.DrawThunder(_g, gx-bossdist, gy, gx+bossdist, gy, 1 + (ms_iCharPowUps >> 1), 3, BULLET_COLOR[ms_Bullet[i, 0]][0]);
 							}else{
 								// Every 8 frames a translucent white strip flickers over the

@@ -193,8 +193,10 @@ namespace WingWarriors
 								_g.fillRoundRect(_iX - (ms_Explossion[i, 6] >> 1), _iY - (ms_Explossion[i, 6] >> 1), ms_Explossion[i, 6], ms_Explossion[i, 6]);
 							}
 						}
-						else
+						else if (ms_Explossion[i, 9] == 0)
 						{
+							// Type 2 was drawn in the first pass; only type 0 uses the cells of
+							// image 30.
 							_g.setImageAngle(ms_Explossion[i, 4]);
 							_g.setImageSize(ms_fExplossion[i, 0], ms_fExplossion[i, 0]);
 							_g.setBlendMode(Graphics.BM_ADDITIVE);
@@ -536,6 +538,7 @@ namespace WingWarriors
 			catch (Exception _e)
 			{
 			}
+			_in.close();
 		}
 	}
 }

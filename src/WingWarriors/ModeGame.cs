@@ -1086,8 +1086,8 @@ namespace WingWarriors
 					break;
 					
 				case AppMain.ST_GAME_BOSSCOMING:
-					// Only live states are reset to normal; a dead or already-cleared state is
-					// left for its own handling.
+					// Only the states below dead are reset to normal. Dead, flying in and cleared
+					// are left for their own handling: the fly-in ends in normal and gives control.
 					if ( ms_iCharState < CHARST_DEAD )
 					{
 						ms_iCharState = CHARST_NORMAL;

@@ -1158,7 +1158,7 @@ namespace WingWarriors
 									// The aim is refreshed at the start of each of the three beam
 									// sweeps. The sweeps then swing the beam across that angle,
 									// turning it first one way, then the other, then back again.
-									if (ms_iEnemy[i,7]%GAMEOVER_STEPS == 91 || ms_iEnemy[i,7]%GAMEOVER_STEPS == BLOCKS_SIZEY || ms_iEnemy[i,7]%GAMEOVER_STEPS == 151)
+									if (ms_iEnemy[i,7]%GAMEOVER_STEPS == 90 || ms_iEnemy[i,7]%GAMEOVER_STEPS == BLOCKS_SIZEY || ms_iEnemy[i,7]%GAMEOVER_STEPS == 151)
 									{
 										ms_dEnemyAimAngle[i] = get_angle(
 											ms_iEnemy[i,1]+(ENEMY_DATA[ms_iEnemy[i,0]][2]<<8),
@@ -1250,7 +1250,7 @@ namespace WingWarriors
 									int iStep = ms_iEnemy[i,7]%GAMEOVER_STEPS-90;
 									iStep = iStep*STGCLEAR_TRANSITION_FRAMES/STGCLEAR_TRANSITION_FRAMES;
 
-									if (ms_iEnemy[i,7]%GAMEOVER_STEPS == 91 || ms_iEnemy[i,7]%GAMEOVER_STEPS == BLOCKS_SIZEY || ms_iEnemy[i,7]%GAMEOVER_STEPS == 151)
+									if (ms_iEnemy[i,7]%GAMEOVER_STEPS == 90 || ms_iEnemy[i,7]%GAMEOVER_STEPS == BLOCKS_SIZEY || ms_iEnemy[i,7]%GAMEOVER_STEPS == 151)
 									{
 										ms_dEnemyAimAngle[i] = get_angle(
 											ms_iEnemy[i,1]+(ENEMY_DATA[ms_iEnemy[i,0]][2]<<8),

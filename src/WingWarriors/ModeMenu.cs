@@ -576,9 +576,9 @@ namespace WingWarriors
 				ms_iEndingState = 0;
 				
 				ms_iAboutPage = 0;
-				// Centres the credits text by the entry count of the selected pilot's first ending
-				// page.
-				ms_iAboutHelp_Y = (ABOUT_CENTERY-(ENDING_TEXTID[ms_iCharIndex][0].Length*ABOUT_SPACINGY>>1));				
+				// Centres the credits text by the entry count of the first about page, which the
+				// credits show first.
+				ms_iAboutHelp_Y = (ABOUT_CENTERY-(ABOUT_TEXTID[ms_iAboutPage].Length*ABOUT_SPACINGY>>1));				
 				// The credits text starts ENDING_INIT_SIZEX (136) pixels to the left and eases in
 				// during ending state 1.
 				ms_iEndingX = -ENDING_INIT_SIZEX;
@@ -897,10 +897,12 @@ namespace WingWarriors
 						}
 						else if(Menu.ms_bSubOptChanged){
 							
-							i = 0;
+							// Rows count as the menu lists them. The sound entry is not listed,
+							// so it stands before row 0 and vibration, where listed, is row 0.
+							i = -1;
 							bool bSubOptChanged = false;
-							// Entry 0 in this check toggles sound. A non-zero sub-option means
-							// sound is on, and music restarts so the change takes effect at once.
+							// A non-zero sound sub-option means sound is on, and music restarts
+							// so the change takes effect at once.
 							if(Menu.ms_iMarkedOption == i){
 								SndManager.ms_bSound = (Menu.ms_iSubOption[Menu.ms_iMarkedOption] != 0);
 								SndManager.StopMusic();

@@ -169,9 +169,9 @@ namespace WingWarriors
 				}
 				catch(Exception e)
 				{
-					// On any read failure the store is recreated through RmsDelete. If the failure
-					// happened after the buffer was allocated, ms_iRmsData stays set and the load
-					// goes on reading from it.
+					// On any read failure the store is recreated through RmsDelete, and the buffer
+					// is dropped so that the load keeps the current values.
+					ms_iRmsData = null;
 					RmsDelete(_zFile);
 				}
 			}

@@ -131,7 +131,7 @@ namespace WingWarriors
 			// Initialize the arrays. This is a very safe move
 			for (i=0; i<languageAbbr; i++) { textMenu[i] = ""; textFile[i] = ""; textInLanguage[i] = ""; }
 			// Note the division to 3, it is because "cf" has a consistency of groups of three strings.
-			for (i=0; i<partCounter; i+=3) { textFile[i/3] = cf[i]; textMenu[i/3] = cf[i+1]; textInLanguage[i/3] = cf[i+2]; }
+			for (i=0; i<languageAbbr*3; i+=3) { textFile[i/3] = cf[i]; textMenu[i/3] = cf[i+1]; textInLanguage[i/3] = cf[i+2]; }
 
 			// Remove the last character, that have shown that it gets inserted in the last wrongly, could be a issue with the loading routine
 			textInLanguage[languageAbbr-1] = textInLanguage[languageAbbr-1].Substring(0, textInLanguage[languageAbbr - 1].Length - 1);

@@ -53,5 +53,20 @@ namespace WingWarriors.Tests
             Assert.Equal(FntManager.StringWidth(0, "d"), LastGlyphX());
             Assert.Equal(30, LastGlyphY());
         }
+
+        [Fact]
+        public void ALetterWiderThanItsBoxLeavesAnEmptyLineThatIsNotDrawn()
+        {
+            // The wrap cuts before the letter, so the first line is empty; the ending draws through this overload.
+            FntManager.DrawFontInRectangle(m_vGraphics, 0, new string[] { "a" }, new short[] { 0 }, 0, 0, 1, 30, 0, 0, -1, true);
+            Assert.Equal("", Device.Private<string[]>(typeof(FntManager), "ms_zDrawRectFontStr")[0]);
+            Assert.Equal(30, LastGlyphY());
+        }
+
+        [Fact]
+        public void SystemFontTextShorterThanTenCharactersIsDrawn()
+        {
+            Assert.Equal(0, FntManager.DrawTextCCJK(m_vGraphics, "GO", 100, FntManager.ms_vMainFont, 0xFFFFFFFF, 0xFF000000));
+        }
     }
 }
