@@ -10,7 +10,7 @@ namespace Sce.PlayStation.Core.Graphics
     public enum PixelBufferOption { None, Renderable }
     public enum TextureFilterMode { Nearest, Linear }
     public enum VertexFormat { Float2, Float3, Float4 }
-    public enum DrawMode { Points, Lines, LineStrip, Triangles, TriangleStrip, TriangleFan }
+    public enum DrawMode { Points, Lines, LineStrip, LineLoop, Triangles, TriangleStrip, TriangleFan }
     public enum EnableMode { Blend, ScissorTest, DepthTest, CullFace }
     public enum BlendFuncMode { Add, Subtract, ReverseSubtract }
     public enum BlendFuncFactor { Zero, One, SrcAlpha, OneMinusSrcAlpha, DstColor }

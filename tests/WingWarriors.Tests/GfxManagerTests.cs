@@ -1,4 +1,6 @@
 using System.IO;
+using javax.microedition.lcdui;
+using Sce.PlayStation.Core;
 using Xunit;
 
 namespace WingWarriors.Tests
@@ -25,6 +27,28 @@ namespace WingWarriors.Tests
                 Assert.Equal(PngHeader(iId, 20), GfxManager.ms_vImages[iId].getHeight());
                 Assert.Equal(GfxManager.IMG_SIZEY[iId], GfxManager.ms_iGfxData[iId, 1]);
             }
+        }
+
+        [Fact]
+        public void RoundRectWithArcsAsLargeAsItselfIsTheUnitCircleScaled()
+        {
+            Graphics vGraphics = new Graphics();
+            vGraphics.fillRoundRect(0, 0, 40, 40, 10, 10);
+            vGraphics.drawRoundRect(10, 10, 20, 20, 20, 20);
+            Assert.Equal(1f, Graphics.ms_vGraphics.VertexBuffers[0].Streams[0][0]);
+            vGraphics.fillRoundRect(0, 0, 40, 40, 10, 10);
+            vGraphics.fillRoundRect(10, 10, 20, 20, 20, 20);
+            Assert.Equal(1f, Graphics.ms_vGraphics.VertexBuffers[0].Streams[0][0]);
+        }
+
+        [Fact]
+        public void TextAfterARotatedImageKeepsNoneOfItsMatrix()
+        {
+            Graphics vGraphics = new Graphics();
+            vGraphics.setImageAngle(90);
+            vGraphics.drawImage(Image.createImage(8, 8), 100, 100, 0);
+            vGraphics.drawString("A", 0, 0, 0);
+            Assert.Equal(new Matrix4(2, 0, 0, 0, 0, -2, 0, 0, 0, 0, 1, 0, -1, 1, 0, 1), Graphics.ms_vUnitScreenMatrix);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace WingWarriors.Tests
         [Fact]
         public void StoreKeepsRecordsUnderTheIdsItHandsOut()
         {
+            File.Delete("/Documents/RSTEST1");
             RecordStore vStore = RecordStore.openRecordStore("RSTEST1", true);
             Assert.True(File.Exists("/Documents/RSTEST1"));
             int iFirst = vStore.addRecord(new byte[] { 1, 2, 3 }, 0, 3);
@@ -16,6 +17,11 @@ namespace WingWarriors.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, vStore.getRecord(iFirst));
             Assert.Equal(new byte[] { 8, 7 }, vStore.getRecord(iSecond));
             Assert.Equal(2, vStore.getNumRecords());
+            vStore.closeRecordStore();
+            // Closed, the store opens again from its file with the same records.
+            vStore = RecordStore.openRecordStore("RSTEST1", false);
+            Assert.Equal(2, vStore.getNumRecords());
+            Assert.Equal(new byte[] { 8, 7 }, vStore.getRecord(iSecond));
             vStore.closeRecordStore();
         }
 

@@ -88,8 +88,7 @@ namespace javax.microedition.lcdui
         {
             string sText = "";
 
-            // _iOffset and _iLenght are ignored, so the whole array is measured.
-            for (int i = 0; i < _chArray.Length; i++) sText += char.ToString(_chArray[i]);
+            for (int i = _iOffset; i < _iOffset + _iLenght; i++) sText += char.ToString(_chArray[i]);
 
             return m_vFont.GetTextWidth(sText);
         }//charsWidth

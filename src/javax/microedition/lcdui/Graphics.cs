@@ -979,12 +979,13 @@ namespace javax.microedition.lcdui
 			ms_vGraphics.SetShaderProgram(ms_vSpriteProgram);
 			ms_vGraphics.SetTexture(0, ms_vCurrentFont.m_vFontMap.Texture);
 			
-			// Only the scale and offset entries are written. This turns the 0..1 vertex positions
-			// below into clip space with Y pointing down.
-			ms_vUnitScreenMatrix.M11 = 2;
-			ms_vUnitScreenMatrix.M22 = -2;
-			ms_vUnitScreenMatrix.M41 = -1;
-			ms_vUnitScreenMatrix.M42 = 1;
+			// The whole matrix is set, so nothing is left from an image drawn before. It turns the
+			// 0..1 vertex positions below into clip space with Y pointing down.
+			ms_vUnitScreenMatrix = new Matrix4(
+											 2,  0 , 0 , 0 ,
+											 0 ,-2 , 0 , 0 ,
+											 0 , 0 , 1 , 0 ,
+											-1 , 1 , 0 , 1 );
 
 			ms_vSpriteProgram.SetUniformValue(0, ref ms_vUnitScreenMatrix);
 
@@ -1170,7 +1171,7 @@ namespace javax.microedition.lcdui
 			// When the arcs cover the whole rectangle, the shape is treated as an ellipse.
 			if (_iArcWidth >= _iW && _iArcHeight >= _iH)
 			{
-				FillVertices(ms_vVerticesElipse, _iX + (_iW >> 1), _iY + (_iH >> 1), (_iW >> 1), (_iH >> 1), true);
+				FillVertices(ms_vVerticesCircle, _iX + (_iW >> 1), _iY + (_iH >> 1), (_iW >> 1), (_iH >> 1), false);
 				return;
 			}
 
@@ -1217,9 +1218,8 @@ namespace javax.microedition.lcdui
 			ms_vShaderProgramPlane.SetUniformValue(ms_vShaderProgramPlane.FindUniform("MaterialColor"), ref materialColor);
 			ms_vGraphics.SetShaderProgram(ms_vShaderProgramPlane);
 			ms_vGraphics.SetVertexBuffer(0, ms_vVerticesElipse);
-			// A LineStrip does not join the last vertex back to the first, so the outline stays
-			// open between the top-right and bottom-right corners.
-			ms_vGraphics.DrawArrays(DrawMode.LineStrip, 0, 40);
+			// A LineLoop joins the last vertex back to the first, closing the right edge.
+			ms_vGraphics.DrawArrays(DrawMode.LineLoop, 0, 40);
 			SetBlendMode(BM_OPAQUE);
 		}
 
@@ -1228,7 +1228,7 @@ namespace javax.microedition.lcdui
 			SetBlendMode(m_iBlendMode);
 			if (_iArcWidth >= _iW && _iArcHeight >= _iH)
 			{
-				FillVertices(ms_vVerticesElipse, _iX + (_iW >> 1), _iY + (_iH >> 1), (_iW >> 1), (_iH >> 1), true);
+				FillVertices(ms_vVerticesCircle, _iX + (_iW >> 1), _iY + (_iH >> 1), (_iW >> 1), (_iH >> 1), true);
 				return;
 			}
 
@@ -1299,7 +1299,8 @@ namespace javax.microedition.lcdui
 			ms_vShaderProgramPlane.SetUniformValue(ms_vShaderProgramPlane.FindUniform("MaterialColor"), ref materialColor);
 			ms_vGraphics.SetShaderProgram(ms_vShaderProgramPlane);
 			ms_vGraphics.SetVertexBuffer(0, vertices);
-			ms_vGraphics.DrawArrays(_bFill ? DrawMode.TriangleFan : DrawMode.LineStrip, 0, vertices.VertexCount);
+			// The whole outline is drawn, so a LineLoop closes it.
+			ms_vGraphics.DrawArrays(_bFill ? DrawMode.TriangleFan : DrawMode.LineLoop, 0, vertices.VertexCount);
 			SetBlendMode(BM_OPAQUE);
 		}
 		
@@ -1312,6 +1313,9 @@ namespace javax.microedition.lcdui
 	      SetBlendMode(m_iBlendMode);
 	      // 36 must match the circle resolution built in the constructor.
 	      int tmp = 36;
+	      // The previous circle buffer is released before it is replaced, and the new one is
+	      // drawn.
+	      ms_vVerticesCircle.Dispose();
 	      ms_vVerticesCircle = new VertexBuffer(tmp, new VertexFormat[]{VertexFormat.Float3});
 	      float[] verticesCircle = new float[3 * 36];
 	      for (int i = 0; i < 36; i++)
@@ -1330,7 +1334,7 @@ namespace javax.microedition.lcdui
 	      Vector4 materialColor = new Vector4(ms_vColor.R, ms_vColor.G, ms_vColor.B, ms_vColor.A);
 	      ms_vShaderProgramPlane.SetUniformValue(ms_vShaderProgramPlane.FindUniform("MaterialColor"), ref materialColor);
 	      ms_vGraphics.SetShaderProgram(ms_vShaderProgramPlane);
-	      ms_vGraphics.SetVertexBuffer(0, vertices);
+	      ms_vGraphics.SetVertexBuffer(0, ms_vVerticesCircle);
 	      if (_iIndex + _iCount > 36)
 	      {
 	         // The wrapped range is drawn as two separate primitives, so fills and outlines are

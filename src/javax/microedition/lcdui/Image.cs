@@ -85,8 +85,10 @@ namespace javax.microedition.lcdui
 
 		public void deleteTexture2D()
 		{
-			// Only drops this reference; afterwards the size getters and getTexture2D fail or
-			// return null.
+			// Releases the texture and the quad buffer; afterwards the size getters and
+			// getTexture2D fail or return null.
+			m_vTexture2D.Dispose();
+			vertexBuffer.Dispose();
 			m_vTexture2D = null;
 		}
 

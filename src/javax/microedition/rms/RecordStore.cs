@@ -7,7 +7,7 @@ namespace javax.microedition.rms
 {
 	/// <summary>
 	/// This emulates a record store. Each name maps to a file under /Documents, and records live in
-	/// an in-memory list indexed from zero.
+	/// an in-memory list indexed from zero, which is written to that file and read back on open.
 	/// </summary>
 	public class RecordStore
 	{
@@ -46,7 +46,8 @@ namespace javax.microedition.rms
 		//new
 		private FileStream m_vFile;
 		/// <summary>
-		/// Records are kept in memory here, and a record ID is its position in this list.
+		/// Records are kept in memory here, and a record ID is its position in this list. The file
+		/// holds their count, then each record's length and bytes.
 		/// </summary>
 		private List<byte[]> m_vListString = new List<byte[]>();
 
@@ -95,6 +96,12 @@ namespace javax.microedition.rms
 				{
 					recordStore = new RecordStore(recordStoreName, 1024 /* random number */);
 					recordStore.m_vFile = File.Open(recordStoreName, FileMode.Open);
+					BinaryReader vReader = new BinaryReader(recordStore.m_vFile);
+					for (int i = vReader.ReadInt32(); i > 0; i--)
+					{
+						recordStore.m_vListString.Add(vReader.ReadBytes(vReader.ReadInt32()));
+						recordStore.size += recordStore.m_vListString[recordStore.m_vListString.Count - 1].Length;
+					}
 
 					recordStore.openCount++;
 					openedRecordStores.Add(recordStoreName, recordStore); // new
@@ -231,6 +238,7 @@ namespace javax.microedition.rms
 
 			if (reallyClosed)
 			{
+				m_vFile.Close();
 			}
 		}
 
@@ -308,6 +316,20 @@ namespace javax.microedition.rms
 			System.Array.Copy(data, offset, databytes, 0, numBytes);
 
 			this.m_vListString.Add(databytes);
+			this.size += numBytes;
+
+			// Every record is written again from the start of the file, the pre-sized zeros of a
+			// new store reading as no records.
+			m_vFile.Position = 0;
+			BinaryWriter vWriter = new BinaryWriter(m_vFile);
+			vWriter.Write(m_vListString.Count);
+			foreach (byte[] vRecord in m_vListString)
+			{
+				vWriter.Write(vRecord.Length);
+				vWriter.Write(vRecord);
+			}
+			vWriter.Flush();
+
 			// The new ID is the list index, so the first record added gets 0.
 			int recordId = m_vListString.Count-1;
 			return recordId;
