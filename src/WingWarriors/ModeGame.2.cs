@@ -814,9 +814,9 @@ namespace WingWarriors
                         }
                         else if (ms_iStgClearState == 4)
                         {
-                            ms_iStgClearFrame++;
-                            // After the tally, the game waits for a key or 240 frames, then fades
-                            // out, and only routes onward once the fade has finished.
+                            // After the tally, the game waits for a key or 240 frames (counted at
+                            // the top of this state), then fades out, and only routes onward once
+                            // the fade has finished.
                             if (!Game.ms_bFadingOut)
                             {
                                 if (Game.GameKeyPressed(ENEMYTYPE_BOSSSTG2, true) || Game.GameKeyPressed(4, true) || Game.GameKeyPressed(6, true)
