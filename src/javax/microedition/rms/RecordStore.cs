@@ -99,8 +99,9 @@ namespace javax.microedition.rms
 					BinaryReader vReader = new BinaryReader(recordStore.m_vFile);
 					for (int i = vReader.ReadInt32(); i > 0; i--)
 					{
-						recordStore.m_vListString.Add(vReader.ReadBytes(vReader.ReadInt32()));
-						recordStore.size += recordStore.m_vListString[recordStore.m_vListString.Count - 1].Length;
+						byte[] vRecord = vReader.ReadBytes(vReader.ReadInt32());
+						recordStore.m_vListString.Add(vRecord);
+						recordStore.size += vRecord.Length;
 					}
 
 					recordStore.openCount++;
